@@ -33,7 +33,7 @@ public class CameraController : MonoBehaviour {
 			cameraMoved = null;
 		}
 	}
-	public void controlCamera(Transform moveTo, float newFOV, bool slowRotate, CameraMovedEventHandler cameraMovedDel) {
+	public void controlCamera(Transform moveTo, float newFOV, bool slowRotate, CameraMovedEventHandler cameraMovedDel = null) {
 		if (slowRotate) {
 			_fieldOfViewTarget = newFOV;
 			_rotationTarget = moveTo.rotation;

@@ -1134,7 +1134,7 @@ public class GUIManager : MonoBehaviour{
     }
 
     //call speech system methods to avoid static stuff in Location and items
-    public void setActiveSpeech(string aTxt, SpeechSystem.SpeechFinished sEv)
+    public void setActiveSpeech(string aTxt, SpeechSystem.SpeechFinished sEv = null)
     {
         Speech.setActiveSpeech(aTxt, sEv);
     }
@@ -1144,7 +1144,7 @@ public class GUIManager : MonoBehaviour{
         Speech.setActiveSpeech(aTxt, sEv,isTop);
     }
 
-    public void setActiveSpeechById(string anID, SpeechSystem.SpeechFinished sEv)
+    public void setActiveSpeechById(string anID, SpeechSystem.SpeechFinished sEv = null)
     {
        Speech.setActiveSpeechById(anID, sEv);
     }

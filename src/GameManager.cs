@@ -207,7 +207,7 @@ public class GameManager : MonoBehaviour {
 		return _currentLocation;
 	}
 	
-	public void goToLocation(GameObject locationObj, bool slowRotate, GameObject moveCameraFollow) {
+	public void goToLocation(GameObject locationObj, bool slowRotate = false, GameObject moveCameraFollow = null) {
 		if(_aciveCutscene == null) {
 			// A move is ignored during a cutscene or while the current location is not yet
 			// activated. Revisiting the same location keeps the zoom and skips onDeactivate.
@@ -415,7 +415,7 @@ public class GameManager : MonoBehaviour {
 		return _currentCamera;
 	}
 	
-	public void executeHint(string hint, string dragItem) {
+	public void executeHint(string hint, string dragItem = null) {
 		_hints.executeHint(getCurrentLocation().name, hint, dragItem);
 	}
 	

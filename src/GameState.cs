@@ -487,7 +487,7 @@ public class GameState {
 	/// With a GameManager the level loads directly; without one, setScene stores the scene and
 	/// loads it only if it differs from the current one.
 	/// </summary>
-	public void LoadGame(GameManager gm) {
+	public void LoadGame(GameManager gm = null) {
 		if (SaveManager.isSavedGame()) {
 			_sceneNumber = SaveManager.getStringKey("scene");
 			_gameInitialized = (SaveManager.getIntKey("initialized") == 1);

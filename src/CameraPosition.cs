@@ -1,0 +1,3 @@
+public enum CameraPosition {
+	main, up, down, left, right, leftup, rightup, leftdown, rightdown
+}

@@ -1,0 +1,3 @@
+public enum CatAction {
+	idlestand4, idlestand2, idlesit, idlelie, walk, run, jump, nail_pole, play, eat
+}
