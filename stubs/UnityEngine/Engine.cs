@@ -182,7 +182,7 @@ namespace UnityEngine
 			else if (File.Exists(file + ".png") && (type == typeof(Sprite) || type.IsAssignableFrom(typeof(Texture2D))))
 			{
 				byte[] h = new byte[24];
-				using (FileStream fs = File.OpenRead(file + ".png")) fs.Read(h, 0, 24);
+				using (FileStream fs = File.OpenRead(file + ".png")) fs.ReadExactly(h, 0, 24);
 				Texture2D tex = new Texture2D(h[16] << 24 | h[17] << 16 | h[18] << 8 | h[19], h[20] << 24 | h[21] << 16 | h[22] << 8 | h[23]);
 				tex.name = name;
 				if (type == typeof(Sprite)) { Sprite s = new Sprite(); s.texture = tex; found = s; }

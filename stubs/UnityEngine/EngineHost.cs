@@ -316,6 +316,6 @@ namespace UnityEngine
 		public string kind, text;
 		public Rect rect;
 		public int depth;
-		public override string ToString() { return kind + " " + rect + " \"" + text + "\""; }
+		public override string ToString() { return kind + " (" + (int)rect.x + ", " + (int)rect.y + ", " + (int)rect.width + ", " + (int)rect.height + ") \"" + text + "\""; }
 	}
 }

@@ -1,0 +1,110 @@
+using UnityEngine;
+
+/// <summary>
+/// What the engine's scene files hold for the game's start: the objects of the boot scene, the main
+/// menu and one plain game scene used under every game scene name. No story content is built.
+/// </summary>
+public static class Scenes
+{
+	public const string BOOT = "boot";
+	public static readonly string[] GAME_SCENES = {
+		MainConsts.SCENE_GRANDPA_HOUSE_S, MainConsts.SCENE_GRANDPA_CORRIDOR_S, MainConsts.SCENE_GRANDPA_INSIDE_S,
+		MainConsts.SCENE_DREAM_S, MainConsts.SCENE_SORCRESS_S, MainConsts.SCENE_ENGINE_FACTORY_S, MainConsts.SCENE_ZEPPELIN_S };
+
+	// Blank placeholder art: the names the scripts look up, at sensible sizes.
+	static readonly object[] TEXTURES = {
+		"ramka_big", 1024, 768, "ramka_black", 1024, 768, "ramka_btn_small", 256, 96, "ramka_btn", 384, 128,
+		"ramka_btn_big", 768, 256, "ramka_small_inv", 256, 256, "ramka_small_XL", 1024, 160, "LOGO2", 768, 384,
+		"inventory_btn", 128, 128, "instr_btn", 128, 128, "hint_btn", 128, 128, "skip_btn", 128, 128,
+		"menu_btn", 128, 128, "map_btn", 128, 128, "diary_icon", 128, 128, "diary_icon2", 128, 128,
+		"inventory_a", 256, 768, "licznik_01_00", 32, 128, "licznik_01_01", 32, 128, "licznik_01_02", 32, 128,
+		"licznik_01_03", 32, 128, "licznik_01_04", 32, 128, "border", 64, 64, "arrow", 96, 96, "hintGear", 128, 128,
+		"cursorPointer", 32, 32, "cursorHand", 32, 32, "cursorMagnifier", 32, 32, "cursorWalk", 32, 32,
+		"map01", 1024, 768, "map01a", 1024, 768, "map02", 1024, 768, "green_circle", 32, 32, "blue_circle", 32, 32,
+		"exclamation", 32, 32, "diary1", 1024, 768, "diary2", 1024, 768, "diary3", 1024, 768, "cardBack", 128, 192,
+		"blackness", 64, 64 };
+
+	public static void RegisterAll()
+	{
+		EngineHost.RegisterScene(BOOT, Boot);
+		EngineHost.RegisterScene(MainConsts.SCENE_MAIN_MENU_S, MainMenu, 1f);
+		foreach (string scene in GAME_SCENES)
+			EngineHost.RegisterScene(scene, GameScene, 1f);
+	}
+
+	public static ResHolder AddResHolder(GameObject go)
+	{
+		ResHolder res = go.AddComponent<ResHolder>();
+		res.textures = new Texture2D[TEXTURES.Length / 3];
+		for (int i = 0; i < res.textures.Length; i++)
+		{
+			res.textures[i] = new Texture2D((int)TEXTURES[i * 3 + 1], (int)TEXTURES[i * 3 + 2]);
+			res.textures[i].name = (string)TEXTURES[i * 3];
+		}
+		res.audioClips = new AudioClip[] { new AudioClip() };
+		res.audioClips[0].name = "bip_1";
+		return res;
+	}
+
+	// Every scene holds a SaveManager first, so the save keys carry the save name from the start.
+	static GameObject Root(string name)
+	{
+		GameObject root = new GameObject(name);
+		root.AddComponent<SaveManager>();
+		return root;
+	}
+
+	static GameObject MainCamera(Transform parent)
+	{
+		GameObject cam = new GameObject("Main Camera");
+		cam.tag = "MainCamera";
+		cam.transform.parent = parent;
+		cam.transform.position = new Vector3(0, 0, -10);
+		cam.AddComponent<Camera>();
+		cam.AddComponent<AudioSource>();
+		return cam;
+	}
+
+	public static void Boot()
+	{
+		Root("Logo").AddComponent<LogoScene>();
+	}
+
+	public static void MainMenu()
+	{
+		GameObject root = Root("MainMenu");
+		GUIMainMenu menu = root.AddComponent<GUIMainMenu>();
+		menu.rsHolder = AddResHolder(root);
+		menu.Messages = root.AddComponent<MessageSystem>();
+		menu.Speech = root.AddComponent<SpeechSystem>();
+		MainCamera(null);
+	}
+
+	/// <summary>The plain game scene: the root with the managers and the HUD, the camera and one start location.</summary>
+	public static void GameScene()
+	{
+		GameObject root = Root("Scene");
+		GameManager gm = root.AddComponent<GameManager>();
+		GUIManager gui = root.AddComponent<GUIManager>();
+		gui.rsHolder = AddResHolder(root);
+		gui.Messages = root.AddComponent<MessageSystem>();
+		gui.AnimatedMessages = root.AddComponent<AnimatedMessage>();
+		gui.diaryPage = root.AddComponent<DiaryPage>();
+		gui.Speech = root.AddComponent<SpeechSystem>();
+		gui.hintEffect = root.AddComponent<GUIHintEffect>();
+		root.AddComponent<AudioSource>();
+
+		GameObject cam = MainCamera(root.transform);
+		cam.AddComponent<CameraController>();
+		cam.AddComponent<InputController>();
+
+		GameObject location = new GameObject("location00");
+		location.transform.parent = root.transform;
+		location.AddComponent<LocationInfo>();
+		GameObject view = new GameObject("camera");
+		view.transform.parent = location.transform;
+		view.transform.position = new Vector3(0, 0, -10);
+		view.AddComponent<Camera>().enabled = false;
+		gm.startLocation = location;
+	}
+}
