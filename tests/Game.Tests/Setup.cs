@@ -1,16 +1,81 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 // The game and the engine stand-in keep static state, so tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>A fresh engine with no saved preferences, as at a first start of the game.</summary>
+/// <summary>Starts of the game as the Player makes them.</summary>
 static class Fresh
 {
+	/// <summary>A first start: no saved preferences.</summary>
 	public static void Engine()
 	{
-		EngineHost.Reset();
 		PlayerPrefs.file = null;
 		PlayerPrefs.DeleteAll();
+		Restart();
+	}
+
+	/// <summary>A restart of the Player: the saved preferences stay, everything else starts anew.</summary>
+	public static void Restart()
+	{
+		EngineHost.Reset();
+		foreach (var f in new[] { (typeof(GameState), "gameState"), (typeof(LoadingManager), "_instance"), (typeof(Diary), "theDiary"),
+			(typeof(PaymentManager), "instance"), (typeof(MiniMap), "maps") })
+			f.Item1.GetField(f.Item2, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		typeof(MiniMap).GetField("_firstInit", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
+		Scenes.RegisterAll();
+	}
+
+	/// <summary>New game at a difficulty, as the menu starts it, in the Player's plain game scene.</summary>
+	public static GameManager NewGame(int difficulty)
+	{
+		Engine();
+		GameState.getInstance().startNewGame(difficulty);
+		EngineHost.LoadScene(MainConsts.SCENE_GRANDPA_HOUSE_S);
+		EngineHost.Run(0.2f);
+		return Object.FindObjectOfType<GameManager>();
+	}
+
+	/// <summary>A touchable object at a world point, in the current location.</summary>
+	public static ItemInfo Item(string name, float x, float y)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = GameObject.Find("location00").transform;
+		go.transform.position = new Vector3(x, y, 0);
+		go.AddComponent<Collider>().size = new Vector3(40, 40, 1);
+		go.AddComponent<Renderer>();
+		return go.AddComponent<ItemInfo>();
+	}
+}
+
+/// <summary>The screen as a player sees it: the frame's GUI draws.</summary>
+static class Ui
+{
+	public static GuiDraw Find(string text)
+	{
+		return EngineHost.draws.FindLast(d => d.text == text);
+	}
+
+	/// <summary>Clicks the middle of the last draw with this text.</summary>
+	public static void Click(string text)
+	{
+		Rect r = Find(text).rect;
+		ClickAt(r.x + r.width / 2, r.y + r.height / 2);
+	}
+
+	/// <summary>Clicks a point given from the top-left corner, as the GUI draws.</summary>
+	public static void ClickAt(float x, float y)
+	{
+		EngineHost.Click(x, Screen.height - y);
+		EngineHost.Step();
+	}
+
+	/// <summary>Clicks where the main camera shows a world point.</summary>
+	public static void ClickWorld(Vector3 p)
+	{
+		Vector3 s = Camera.main.WorldToScreenPoint(p);
+		EngineHost.Click(s.x, s.y);
+		EngineHost.Step();
 	}
 }

@@ -3,48 +3,57 @@ using Xunit;
 
 public class StartTests
 {
-	/// <summary>What every scene does in its Start: tells the loader it has arrived.</summary>
-	class SceneStart : MonoBehaviour
-	{
-		void Start() { LoadingManager.getInstance().onStartScene(); }
-	}
-
 	[Fact]
 	public void BootSceneStreamsTheMainMenuThroughTheLoader()
 	{
 		Fresh.Engine();
-		EngineHost.RegisterScene("boot", () => new GameObject("logo").AddComponent<LogoScene>());
-		EngineHost.RegisterScene(MainConsts.SCENE_MAIN_MENU_S, () => new GameObject("menu").AddComponent<SceneStart>(), 1f);
-		EngineHost.LoadScene("boot");
-		EngineHost.Step();
-		EngineHost.Step();
+		EngineHost.LoadScene(Scenes.BOOT);
+		EngineHost.Run(0.3f);
 		LoadingManager lm = LoadingManager.getInstance();
 		Assert.Equal(MainConsts.SCENE_MAIN_MENU_S, lm.getLastDownloadRequest());
-		Assert.Contains(EngineHost.draws, d => d.text == lm.getDownloadProgressMessage() && d.text.Contains("%"));
-		Assert.Equal("boot", Application.loadedLevelName);
+		Assert.Contains("%", Ui.Find(lm.getDownloadProgressMessage()).text);
 
 		EngineHost.Run(1f);
 		Assert.Equal(MainConsts.SCENE_MAIN_MENU_S, Application.loadedLevelName);
 		Assert.Equal(string.Empty, lm.getLastDownloadRequest());
+		// The menu's start has cleared the request that brought it.
 		Assert.Equal(string.Empty, lm.getLastLoadRequest());
+		Assert.NotNull(Ui.Find("New game"));
+		Assert.Null(Ui.Find("Continue"));
 	}
 
 	[Fact]
-	public void LoadRequestStaysUntilTheNextSceneStarts()
+	public void NewGameStoresTheDifficultyAndRequestsTheFirstScene()
 	{
 		Fresh.Engine();
-		EngineHost.RegisterScene("a", () => new GameObject("a"));
-		EngineHost.RegisterScene("b", () => new GameObject("b").AddComponent<SceneStart>());
-		EngineHost.LoadScene("a");
-		LoadingManager lm = LoadingManager.getInstance();
-		lm.tryToLoadScene("b");
-		lm.onUpdate();
-		Assert.Equal("b", lm.getLastLoadRequest());
-		Assert.Equal("a", Application.loadedLevelName);
+		EngineHost.LoadScene(MainConsts.SCENE_MAIN_MENU_S);
+		EngineHost.Run(0.5f);
+		Ui.Click("New game");
+		Ui.Click("Cancel");
+		Assert.Null(Ui.Find("<B>Hard</B>"));
+		Ui.Click("New game");
+		Ui.Click("<B>Hard</B>");
+		Assert.Equal(2, GameState.getInstance().getDifficultyLevel());
+		// The first scene is still streaming in: the request waits as a download.
+		Assert.Equal(MainConsts.SCENE_GRANDPA_HOUSE_S, LoadingManager.getInstance().getLastDownloadRequest());
+		EngineHost.Run(1f);
+		Assert.Equal(MainConsts.SCENE_GRANDPA_HOUSE_S, Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void DemoButtonShowsTheSponsorMessageAndNoPaywall()
+	{
+		Fresh.Engine();
+		EngineHost.LoadScene(MainConsts.SCENE_MAIN_MENU_S);
+		EngineHost.Run(0.5f);
+		Ui.Click("Demo version");
 		EngineHost.Step();
-		Assert.Equal("b", Application.loadedLevelName);
-		Assert.Equal("b", lm.getLastLoadRequest());
+		Assert.NotNull(Ui.Find(AndroidStringsReader.GetString("general_sponsor")));
+		Ui.Click("Close");
 		EngineHost.Step();
-		Assert.Equal(string.Empty, lm.getLastLoadRequest());
+		Assert.Null(Ui.Find(AndroidStringsReader.GetString("general_sponsor")));
+		Assert.Equal(MainConsts.SCENE_MAIN_MENU_S, Application.loadedLevelName);
+		Ui.Click("EULA 1.03");
+		Assert.Contains(EngineHost.externalEvals, s => s.Contains("window.open"));
 	}
 }
