@@ -31,9 +31,11 @@ static class Fresh
 	public static GameManager NewGame(int difficulty)
 	{
 		Engine();
+		EngineHost.LoadScene(MainConsts.SCENE_MAIN_MENU_S);
+		EngineHost.Step();
 		GameState.getInstance().startNewGame(difficulty);
 		EngineHost.LoadScene(MainConsts.SCENE_GRANDPA_HOUSE_S);
-		EngineHost.Run(0.2f);
+		EngineHost.Run(0.5f);
 		return Object.FindObjectOfType<GameManager>();
 	}
 
