@@ -1,0 +1,98 @@
+using UnityEngine;
+using Xunit;
+
+public class GameSceneTests
+{
+	/// <summary>The plain game scene with a second location, "location01", as a story scene would hold it.</summary>
+	static void TwoLocations()
+	{
+		Scenes.GameScene();
+		GameObject hall = new GameObject("location01");
+		hall.transform.parent = GameObject.Find("Scene").transform;
+		hall.AddComponent<LocationInfo>();
+		GameObject view = new GameObject("camera");
+		view.transform.parent = hall.transform;
+		view.transform.position = new Vector3(500, 0, -10);
+		view.AddComponent<Camera>().enabled = false;
+	}
+
+	[Fact]
+	public void ContinueComesBackToTheSavedLocation()
+	{
+		GameManager gm = Fresh.NewGame(1);
+		EngineHost.RegisterScene(MainConsts.SCENE_GRANDPA_HOUSE_S, TwoLocations);
+		EngineHost.LoadScene(MainConsts.SCENE_GRANDPA_HOUSE_S);
+		EngineHost.Run(0.5f);
+		gm = Object.FindObjectOfType<GameManager>();
+		gm.goToLocation(GameObject.Find("location01"));
+		Ui.Click("menu_btn");
+		EngineHost.Run(1f);
+		Assert.Equal(MainConsts.SCENE_MAIN_MENU_S, Application.loadedLevelName);
+
+		Fresh.Restart();
+		EngineHost.RegisterScene(MainConsts.SCENE_GRANDPA_HOUSE_S, TwoLocations);
+		EngineHost.LoadScene(MainConsts.SCENE_MAIN_MENU_S);
+		EngineHost.Run(1f);
+		Ui.Click("Continue");
+		EngineHost.Run(1f);
+		Assert.Equal(MainConsts.SCENE_GRANDPA_HOUSE_S, Application.loadedLevelName);
+		gm = Object.FindObjectOfType<GameManager>();
+		Assert.Equal("location01", gm.getCurrentLocation().name);
+		Assert.Equal(500, Camera.main.transform.position.x);
+		Assert.Equal(1, GameState.getInstance().getDifficultyLevel());
+	}
+
+	[Fact]
+	public void HintGaugeRefillsAtTheDifficultysSpeed()
+	{
+		int[] speeds = { MainConsts.HINT_LOAD_SPEED_EASY, MainConsts.HINT_LOAD_SPEED_MEDIUM, MainConsts.HINT_LOAD_SPEED_HARD };
+		for (int diff = 0; diff < 3; diff++)
+		{
+			GameManager gm = Fresh.NewGame(diff);
+			float step = MainConsts.HINT_LOAD_TIME / speeds[diff];
+			EngineHost.Run(step - 0.6f);
+			Assert.Equal(MainConsts.HINT_STEPS, gm.getGUIManager().getHintState());
+			EngineHost.Run(0.3f);
+			Assert.Equal(MainConsts.HINT_STEPS - 1, gm.getGUIManager().getHintState());
+		}
+	}
+
+	[Fact]
+	public void HintsFollowTheShippedDataAndRouting()
+	{
+		GameManager gm = Fresh.NewGame(1);
+		Fresh.Item("areaMaple", 0, 0);
+		Fresh.Item("00gotoLocation10", 200, 0);
+		EngineHost.Step();
+		HintsManager hints = gm.getHintsManager();
+		Assert.True(hints.isNextHintValid(gm));
+		Assert.True(hints.showHint());
+		Assert.True(hints.hintWasShowed());
+		gm.eventHit(GameObject.Find("areaMaple"));
+		Assert.False(hints.hintWasShowed());
+		gm.executeHint("00gotoLocation10");
+		// The next hint lies in location10: the routing points at the way there.
+		Assert.True(hints.showHint());
+		Assert.Equal(MainConsts.SCENE_GRANDPA_CORRIDOR_S, hints.getLocationsSceneNumber("location12"));
+	}
+
+	[Fact]
+	public void DiaryEntryIsShownUnderItsTabAndSaved()
+	{
+		GameManager gm = Fresh.NewGame(1);
+		Diary.getInstance().addText("note", gm, "txt_note_title_1", "txt_note_cnt_1", true);
+		Ui.Click("diary_icon");
+		Assert.NotNull(Ui.Find("Objectives"));
+		// The notes tab is the upper right margin of the page.
+		Rect page = Ui.Find("diary1").rect;
+		Ui.ClickAt(page.x + page.width * 0.94f, page.y + page.height * 0.2f);
+		Assert.NotNull(Ui.Find("Notes"));
+		Assert.NotNull(Ui.Find("Entry 1"));
+		Ui.Click("diary_icon");
+		Assert.Null(Ui.Find("Notes"));
+
+		Fresh.Restart();
+		GameState.getInstance().LoadGame();
+		Assert.Equal("txt_note_cnt_1", GameState.getInstance().getSpecialTexts("note")["txt_note_title_1"]);
+	}
+}
