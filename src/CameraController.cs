@@ -48,6 +48,8 @@ public class CameraController : MonoBehaviour {
 			_positionTarget = transform.position;
 			camera.fieldOfView = newFOV;
 			_fieldOfViewTarget = camera.fieldOfView;
+			if (cameraMovedDel!=null)
+				cameraMovedDel();
 		}
 		gameManager.getGUIManager().removeCurrentHint();
 	}

@@ -109,9 +109,8 @@ public class Diary
             string oldKind = _currentKind;
 			if(LEFT_MARGIN_RECT.Contains(mousePos))
 				_currentKind = "obj";
-            // The upper and lower right margins are tested in order; the info check stops the
-            // upper rect from flipping back to notes while info is open.
-            if (RIGHT_MARGIN_UP_RECT.Contains(mousePos) && _currentKind != "info")
+            // The upper and lower right margins are tested in order.
+            if (RIGHT_MARGIN_UP_RECT.Contains(mousePos))
                 _currentKind = "note";
 			if(RIGHT_MARGIN_DOWN_RECT.Contains(mousePos))
 				_currentKind = "info";

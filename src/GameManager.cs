@@ -103,12 +103,11 @@ public class GameManager : MonoBehaviour {
 		// The hard-mode move timer is paused during cutscenes and while a mini game reports it is
 		// blocking the maximum time. A hint or a forced mini game skip resets it.
 		if(diff == 2 && _aciveCutscene == null) {
-			if(_activeMiniGame == null || !_activeMiniGame.GetComponent<HOPManager>().IsBlockingMaximumTime()) {
+			if(_activeMiniGame == null || !_activeMiniGame.GetComponent<miniGameManager>().IsBlockingMaximumTime()) {
 				_timeToMoveDelay -= Time.deltaTime;
 				getGUIManager().setTimeToMove((int)_timeToMoveDelay);
-				// This runs on every frame while the timer is at or below zero, so showMessage is
-				// called again each frame until gameOverTime reloads the scene.
-				if(_timeToMoveDelay <= 0) getGUIManager().showMessage(AndroidStringsReader.GetString("general_gameovertime"), gameOverTime);
+				// Shown once: its button calls gameOverTime, which reloads the scene.
+				if(_timeToMoveDelay <= 0 && getGUIManager().Messages.getActiveMessage() == null) getGUIManager().showMessage(AndroidStringsReader.GetString("general_gameovertime"), gameOverTime);
 			}
 		}
 	}
@@ -194,7 +193,7 @@ public class GameManager : MonoBehaviour {
 		gs.addInventoryItem(itemSprite, iI.multiID);
 		
 		AudioSource music = gameObject.GetComponent<AudioSource>();
-		AudioClip clip = getGUIManager().rsHolder.FindAudio("Audio/bip_1");
+		AudioClip clip = getGUIManager().rsHolder.FindAudio("bip_1");
 		music.clip = clip;
 		music.PlayDelayed(0f);
 	}
@@ -462,9 +461,8 @@ public class GameManager : MonoBehaviour {
 		}
 		
 		ArrayList goldItemsActive = new ArrayList();
-		// Indices run from 1 to COIN_CHAPTER_COUNT - 1. For example, with a count of 4 the names
-		// are coin_<id>_1 through coin_<id>_3.
-		for(int cIdx = 1; cIdx < MainConsts.COIN_CHAPTER_COUNT; cIdx++) {
+		// Indices run from 1 to COIN_CHAPTER_COUNT, as GameState saves them.
+		for(int cIdx = 1; cIdx <= MainConsts.COIN_CHAPTER_COUNT; cIdx++) {
 			string bName = "coin_" + diffPref + "_" + cIdx;
 			if(gs.getSuperVar("coin_" + diffPref + "_" + cIdx) == null) goldItemsActive.Add(bName);
 		}

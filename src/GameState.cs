@@ -499,6 +499,8 @@ public class GameState {
 		else {// new game
 			_sceneNumber = MainConsts.SCENE_GRANDPA_HOUSE_S;
 			_gameInitialized = false;
+			loadOpenLocations();
+			loadLateDelegates();
 		}
 		
 		// Runs for new games too, because the blob is kept outside the normal saved-game check.

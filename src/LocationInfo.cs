@@ -103,20 +103,22 @@ public class LocationInfo : MonoBehaviour
 				Animation anim=eventObject.GetComponent<Animation>();
 				if(anim!=null&&!anim.isPlaying){
 					string prevName=string.Empty;
+					string firstName=string.Empty;
 					bool found=false;
 					// Walks the clips in order and picks the one after the last played clip, or
-					// the first clip if none matched; found tells playAnimation which case
+					// the first clip if none follows; found tells playAnimation which case
 					// applied.
 					foreach (AnimationState state in anim) {
-						if(state.name!=eventObject.GetComponent<ItemInfo>().lastClipPlayed()&&prevName==string.Empty){
+						if(firstName==string.Empty)
+							firstName=state.name;
+						if(found&&prevName==string.Empty)
 							prevName=state.name;
-							found=false;
-						}
-						else{
-							prevName=state.name;
+						if(state.name==eventObject.GetComponent<ItemInfo>().lastClipPlayed())
 							found=true;
-						}
 					}
+					found=prevName!=string.Empty;
+					if(!found)
+						prevName=firstName;
 					if(prevName!=string.Empty)
 						eventObject.GetComponent<ItemInfo>().playAnimation(prevName,null,found);
 				}

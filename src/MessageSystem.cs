@@ -56,7 +56,7 @@ public class MessageSystem : MonoBehaviour
 		_btnStyle = new GUIStyle();
 		_btnStyle.font = mainFont;
 		
-		float ar = _msgStyle.normal.background.width/_msgStyle.normal.background.height;
+		float ar = (float)_msgStyle.normal.background.width/_msgStyle.normal.background.height;
 		float wi, he;
 		
 		if(Screen.width < Screen.height)

@@ -231,9 +231,7 @@ public class MiniMap
         MiniMap.exclamation = gm.getGUIManager().rsHolder.FindTexture("exclamation");
         MiniMap.greencircle = gm.getGUIManager().rsHolder.FindTexture("green_circle");
 
-        // This is integer division of width by height, so the ratio is truncated. For example,
-        // 1024/512 gives 2, but 1000/600 gives 1, not 1.67.
-        float ratio = (MiniMap.maps[MainConsts.MAP_GRANDPA_HOUSE].width / MiniMap.maps[MainConsts.MAP_GRANDPA_HOUSE].height);
+        float ratio = ((float)MiniMap.maps[MainConsts.MAP_GRANDPA_HOUSE].width / MiniMap.maps[MainConsts.MAP_GRANDPA_HOUSE].height);
         float w, h;
 
         // In portrait, width limits the map and height follows the ratio; in landscape it is the

@@ -32,7 +32,7 @@ public class SilentMovieBlackFrame : MonoBehaviour
 		_msgStyle.font = mainFont;
 		
 		// calculate optical values of app
-		float ar = _msgStyle.normal.background.width/_msgStyle.normal.background.height;
+		float ar = (float)_msgStyle.normal.background.width/_msgStyle.normal.background.height;
 		float wi, he;
 		
 		if(Screen.width < Screen.height)

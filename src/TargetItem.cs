@@ -25,8 +25,8 @@ public class TargetItem : MonoBehaviour {
 	public bool handleDrag(GameManager gm, string dragObject) {
 		bool valid = isObjectAccepted(gm, dragObject);
 		if (valid) {
-			// When animations run first, activations are deferred to onAnimated and run as each
-			// animation finishes.
+			// When animations run first, activations are deferred to onAnimated and run once the
+			// last animation finishes.
 			if (!(animationsFirst && objectAnimate.Length>0))
 				doActivations();	
 			doAnimations();
@@ -73,7 +73,7 @@ public class TargetItem : MonoBehaviour {
 		GameManager gm = transform.root.GetComponent<GameManager>();
 		gm.getCurrentLocation().GetComponent<LocationInfo>().unregisterDelegate(gm, "target_"+name);
 		_animNums--;
-		if (animationsFirst) {
+		if (animationsFirst && _animNums <= 0) {
 			doActivations();
 		}
 	}

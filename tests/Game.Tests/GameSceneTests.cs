@@ -83,8 +83,10 @@ public class GameSceneTests
 		Diary.getInstance().addText("note", gm, "txt_note_title_1", "txt_note_cnt_1", true);
 		Ui.Click("diary_icon");
 		Assert.NotNull(Ui.Find("Objectives"));
-		// The notes tab is the upper right margin of the page.
+		// The info tab is the lower right margin of the page, notes the upper one.
 		Rect page = Ui.Find("diary1").rect;
+		Ui.ClickAt(page.x + page.width * 0.94f, page.y + page.height * 0.8f);
+		Assert.NotNull(Ui.Find("Info"));
 		Ui.ClickAt(page.x + page.width * 0.94f, page.y + page.height * 0.2f);
 		Assert.NotNull(Ui.Find("Notes"));
 		Assert.NotNull(Ui.Find("Entry 1"));
