@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// What the engine's scene files hold for the game's start: the objects of the boot scene, the main
-/// menu and one plain game scene used under every game scene name. No story content is built.
+/// menu, the paywall and one plain game scene used under every game scene name. No story content is built.
 /// </summary>
 public static class Scenes
 {
@@ -28,6 +28,7 @@ public static class Scenes
 	{
 		EngineHost.RegisterScene(BOOT, Boot);
 		EngineHost.RegisterScene(MainConsts.SCENE_MAIN_MENU_S, MainMenu, 1f);
+		EngineHost.RegisterScene(MainConsts.SCENE_PAYWALL, PayWall, 1f);
 		foreach (string scene in GAME_SCENES)
 			EngineHost.RegisterScene(scene, GameScene, 1f);
 	}
@@ -77,6 +78,16 @@ public static class Scenes
 		menu.rsHolder = AddResHolder(root);
 		menu.Messages = root.AddComponent<MessageSystem>();
 		menu.Speech = root.AddComponent<SpeechSystem>();
+		MainCamera(null);
+	}
+
+	public static void PayWall()
+	{
+		GameObject root = Root("PayWall");
+		GUIPayWall payWall = root.AddComponent<GUIPayWall>();
+		payWall.rsHolder = AddResHolder(root);
+		payWall.Messages = root.AddComponent<MessageSystem>();
+		payWall.Speech = root.AddComponent<SpeechSystem>();
 		MainCamera(null);
 	}
 

@@ -205,6 +205,17 @@ public class GUIMainMenu: MonoBehaviour
         _cachedMousePosition = Input.mousePosition;
 
         LoadingManager.getInstance().onUpdate();
+
+        // While the gold dialog is open the orders are checked every ORDER_CHECK_MENU_GOLD seconds.
+        if (_goldMode)
+        {
+            orderdelayCount -= Time.deltaTime;
+            if (orderdelayCount <= 0)
+            {
+                orderdelayCount = MainConsts.ORDER_CHECK_MENU_GOLD;
+                checkOrdersStatus();
+            }
+        }
     }
 
 

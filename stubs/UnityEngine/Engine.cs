@@ -222,6 +222,7 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return _task.IsCompleted; } }
+		internal void finish() { _task.Wait(); }
 		public string error { get { return isDone ? _error : null; } }
 		public string text { get { return isDone ? _text : ""; } }
 	}

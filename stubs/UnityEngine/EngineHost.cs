@@ -285,7 +285,8 @@ namespace UnityEngine
 			if (co.done) return;
 			if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) { co.done = true; return; }
 			if (frameCount < co.resumeFrame || Time.time < co.waitUntil) return;
-			if (co.waitFor is WWW && !((WWW)co.waitFor).isDone) return;
+			// Frames are not paced in real time, so a frame waits for a request the game waits on.
+			if (co.waitFor is WWW) ((WWW)co.waitFor).finish();
 			if (co.waitFor is Coroutine && !((Coroutine)co.waitFor).done) return;
 			co.waitFor = null;
 			advance(co);
