@@ -97,4 +97,33 @@ public class GameSceneTests
 		GameState.getInstance().LoadGame();
 		Assert.Equal("txt_note_cnt_1", GameState.getInstance().getSpecialTexts("note")["txt_note_title_1"]);
 	}
+
+	[Fact]
+	public void MiniMapMarksPlacesAndAClickOnOneJumpsThere()
+	{
+		Fresh.NewGame(1);
+		// The corridor scene with two of its locations.
+		EngineHost.RegisterScene(MainConsts.SCENE_GRANDPA_CORRIDOR_S, () =>
+		{
+			TwoLocations();
+			GameObject.Find("location00").name = "location10";
+			GameObject.Find("location01").name = "location12";
+		});
+		GameState.getInstance().setScene(null, MainConsts.SCENE_GRANDPA_CORRIDOR_S);
+		EngineHost.Run(1.5f);
+		GameManager gm = Object.FindObjectOfType<GameManager>();
+		gm.goToLocation(GameObject.Find("location12"));
+		gm.goToLocation(GameObject.Find("location10"));
+		gm.setMiniMapEnabled(MainConsts.MAP_GRANDPA_HOUSE);
+		EngineHost.Step();
+		Ui.Click("map_btn");
+		Assert.True(gm.getGUIManager().getMapMode());
+		Assert.NotNull(Ui.Find("blue_circle"));
+		Assert.NotNull(Ui.Find("exclamation"));
+		// Green circles mark the visited places, location00 of the first scene and location12, then the legend.
+		Rect visited = EngineHost.draws.FindAll(d => d.text == "green_circle")[1].rect;
+		Ui.ClickAt(visited.x + 5, visited.y + 5);
+		Assert.Equal("location12", gm.getCurrentLocation().name);
+		Assert.False(gm.getGUIManager().getMapMode());
+	}
 }
