@@ -28,6 +28,7 @@ public class Anagram3DManager : miniGameManager  {
 	}
 	
 	protected override void firstInitialize() {
+		sortLetters();
 		// Thirty random swaps may leave the puzzle already solved; equal indices are a no-op.
 		for (int i = 0; i < 30; i++) {
 			int i1 = UnityEngine.Random.Range(0, letters.Length);

@@ -262,9 +262,8 @@ public class FotoSwitchGameManager : miniGameManager
         index = 0;
         for (; index < 30; index++)
         {
-            // Range(0, 11) on ints excludes 11, so the last tile is never picked by the shuffle.
-            int i1 = UnityEngine.Random.Range(0, 11);
-            int i2 = UnityEngine.Random.Range(0, 11);
+            int i1 = UnityEngine.Random.Range(0, _slices.Length);
+            int i2 = UnityEngine.Random.Range(0, _slices.Length);
 
             // A random shuffle can leave the photo already solved, which would end the game on the
             // next update.

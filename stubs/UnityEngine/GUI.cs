@@ -76,7 +76,11 @@ namespace UnityEngine
 		public static bool Button(Rect position, string text) { return clicked(record("Button", position, text)); }
 		public static bool Button(Rect position, Texture image, GUIStyle style) { return clicked(record("Button", position, image == null ? "" : image.name)); }
 		public static void DrawTexture(Rect position, Texture image) { record("Texture", position, image == null ? "" : image.name); }
-		public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords) { DrawTexture(position, image); }
+		/// <summary>Recorded with the part of the texture shown.</summary>
+		public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords)
+		{
+			record("Texture", position, (image == null ? "" : image.name) + " " + texCoords);
+		}
 
 		/// <summary>Returns the text with what the host typed this frame added.</summary>
 		public static string TextField(Rect position, string text)

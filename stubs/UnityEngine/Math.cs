@@ -117,7 +117,8 @@ namespace UnityEngine
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 		public bool Contains(Vector2 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
 		public bool Contains(Vector3 p) { return Contains(new Vector2(p.x, p.y)); }
-		public override string ToString() { return "(" + x + ", " + y + ", " + width + ", " + height + ")"; }
+		public override string ToString() { return "(" + x.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + ", " + y.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + ", "
+			+ width.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + ", " + height.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + ")"; }
 	}
 
 	public class RectOffset
@@ -140,6 +141,7 @@ namespace UnityEngine
 	public static class Random
 	{
 		internal static System.Random rng = new System.Random();
+		public static int seed { set { rng = new System.Random(value); } }
 		public static float value { get { return (float)rng.NextDouble(); } }
 		/// <summary>From min included to max excluded, as Unity's int Range.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
