@@ -109,13 +109,19 @@ public static class Scenes
 		cam.AddComponent<CameraController>();
 		cam.AddComponent<InputController>();
 
-		GameObject location = new GameObject("location00");
-		location.transform.parent = root.transform;
+		gm.startLocation = Location(root.transform, "location00", 0);
+	}
+
+	/// <summary>A location with its "camera" child, the view from x along +z.</summary>
+	public static GameObject Location(Transform root, string name, float x)
+	{
+		GameObject location = new GameObject(name);
+		location.transform.parent = root;
 		location.AddComponent<LocationInfo>();
 		GameObject view = new GameObject("camera");
 		view.transform.parent = location.transform;
-		view.transform.position = new Vector3(0, 0, -10);
+		view.transform.position = new Vector3(x, 0, -10);
 		view.AddComponent<Camera>().enabled = false;
-		gm.startLocation = location;
+		return location;
 	}
 }

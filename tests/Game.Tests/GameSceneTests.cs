@@ -7,13 +7,7 @@ public class GameSceneTests
 	static void TwoLocations()
 	{
 		Scenes.GameScene();
-		GameObject hall = new GameObject("location01");
-		hall.transform.parent = GameObject.Find("Scene").transform;
-		hall.AddComponent<LocationInfo>();
-		GameObject view = new GameObject("camera");
-		view.transform.parent = hall.transform;
-		view.transform.position = new Vector3(500, 0, -10);
-		view.AddComponent<Camera>().enabled = false;
+		Scenes.Location(GameObject.Find("Scene").transform, "location01", 500);
 	}
 
 	[Fact]

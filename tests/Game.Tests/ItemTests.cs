@@ -53,11 +53,7 @@ public class ItemTests
 		box.eventBehaviour = "discover";
 		crate.eventBehaviour = "pushable";
 		crate.pushForce = new Vector3(0, 0, 3);
-		GameObject hall = new GameObject("location01");
-		hall.transform.parent = gm.transform;
-		hall.AddComponent<LocationInfo>();
-		new GameObject("camera").transform.parent = hall.transform;
-		hall.transform.Find("camera").gameObject.AddComponent<Camera>().enabled = false;
+		GameObject hall = Scenes.Location(gm.transform, "location01", 500);
 		door.changeLocation = hall;
 		EngineHost.Step();
 

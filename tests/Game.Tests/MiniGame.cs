@@ -16,14 +16,7 @@ static class MiniGame
 	{
 		gm = Fresh.NewGame(difficulty);
 		UnityEngine.Random.seed = 3;
-		GameObject loc = new GameObject("game");
-		loc.transform.parent = gm.transform;
-		loc.AddComponent<LocationInfo>();
-		GameObject view = new GameObject("camera");
-		view.transform.parent = loc.transform;
-		view.transform.position = new Vector3(1000, 0, -10);
-		view.AddComponent<Camera>().enabled = false;
-		return loc;
+		return Scenes.Location(gm.transform, "game", 1000);
 	}
 
 	/// <summary>A touchable piece at a point of the game's view, counted from its centre.</summary>

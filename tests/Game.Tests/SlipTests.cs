@@ -31,10 +31,7 @@ public class SlipTests
 	public void MovingToALocationAlongAnObjectWithoutSlowRotationFinishes()
 	{
 		GameManager gm = Fresh.NewGame(1);
-		GameObject hall = new GameObject("location01");
-		hall.transform.parent = gm.transform;
-		hall.AddComponent<LocationInfo>();
-		new GameObject("camera").AddComponent<Camera>().transform.parent = hall.transform;
+		GameObject hall = Scenes.Location(gm.transform, "location01", 500);
 		ItemInfo stairs = Fresh.Item("stairs", 50, 50);
 		EngineHost.Step();
 		// As the scene's first frame leaves every location.
