@@ -62,7 +62,8 @@ public static class Program
 			if (!r.enabled) continue;
 			Vector3 s = r.collider != null ? r.collider.size : new Vector3(1, 1, 1);
 			Vector3 c = cam.WorldToScreenPoint(r.transform.position);
-			Console.WriteLine("  3D " + r.name + " " + new Rect(c.x - s.x / 2, Screen.height - c.y - s.y / 2, s.x, s.y));
+			TextMesh text = r.GetComponent<TextMesh>();
+			Console.WriteLine("  3D " + r.name + " " + new Rect(c.x - s.x / 2, Screen.height - c.y - s.y / 2, s.x, s.y) + (text != null ? " \"" + text.text + "\"" : ""));
 		}
 	}
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// What the engine's scene files hold for the game's start: the objects of the boot scene, the main
-/// menu, the paywall and one plain game scene used under every game scene name. No story content is built.
+/// menu, the paywall, the bonus gallery and one plain game scene used under every game scene name. No story content is built.
 /// </summary>
 public static class Scenes
 {
@@ -29,6 +29,7 @@ public static class Scenes
 		EngineHost.RegisterScene(BOOT, Boot);
 		EngineHost.RegisterScene(MainConsts.SCENE_MAIN_MENU_S, MainMenu, 1f);
 		EngineHost.RegisterScene(MainConsts.SCENE_PAYWALL, PayWall, 1f);
+		EngineHost.RegisterScene(MainConsts.SCENE_BONUSES_S, BonusItems, 1f);
 		foreach (string scene in GAME_SCENES)
 			EngineHost.RegisterScene(scene, GameScene, 1f);
 	}
@@ -89,6 +90,51 @@ public static class Scenes
 		payWall.Messages = root.AddComponent<MessageSystem>();
 		payWall.Speech = root.AddComponent<SpeechSystem>();
 		MainCamera(null);
+	}
+
+	/// <summary>
+	/// The bonus gallery: a slot for each chapter, A, B and the special page's Super, each with its
+	/// question mark, the bonuses that may stand in them, the arrows and the title.
+	/// </summary>
+	public static void BonusItems()
+	{
+		GameObject root = Root("Bonuses");
+		BonusItemsScene gallery = root.AddComponent<BonusItemsScene>();
+		gallery.Messages = root.AddComponent<MessageSystem>();
+		AddResHolder(new GameObject("ResHolderBonus"));
+		MainCamera(null);
+		gallery.theText = Touchable("title", new Vector3(0, 250, 0)).AddComponent<TextMesh>();
+		string[] slots = { "1", "2", "3", "4", "5", "A", "B", "Super" };
+		gallery.mainAwards = new GameObject[slots.Length];
+		System.Collections.Generic.List<GameObject> bonuses = new System.Collections.Generic.List<GameObject>();
+		for (int i = 0; i < slots.Length; i++)
+		{
+			Vector3 at = new Vector3(-350 + i * 100, 0, 0);
+			gallery.mainAwards[i] = new GameObject(slots[i]);
+			gallery.mainAwards[i].transform.position = at;
+			gallery.mainAwards[i].AddComponent<Animator>().enabled = false;
+			Touchable("QuestionMark", at).transform.parent = gallery.mainAwards[i].transform;
+			foreach (string diff in slots[i] == "Super" ? new[] { "super" } : new[] { "easy", "normal", "hard" })
+			{
+				GameObject bonus = Touchable(diff == "super" ? "bonus_super" : "bonus_" + diff + "_" + slots[i], at);
+				bonus.tag = "bonus_item";
+				bonuses.Add(bonus);
+			}
+		}
+		gallery.mainBonuses = bonuses.ToArray();
+		gallery.leftArrow = Touchable("leftArrow", new Vector3(-450, -250, 0));
+		gallery.rightArrow = Touchable("rightArrow", new Vector3(450, -250, 0));
+		gallery.backArrow = Touchable("backArrow", new Vector3(-450, 300, 0));
+	}
+
+	// A plain object that is seen and takes clicks.
+	static GameObject Touchable(string name, Vector3 at)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.position = at;
+		go.AddComponent<Collider>().size = new Vector3(80, 80, 1);
+		go.AddComponent<Renderer>();
+		return go;
 	}
 
 	/// <summary>The plain game scene: the root with the managers and the HUD, the camera and one start location.</summary>
