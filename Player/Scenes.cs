@@ -161,9 +161,14 @@ public static class Scenes
 	/// <summary>A location with its "camera" child, the view from x along +z.</summary>
 	public static GameObject Location(Transform root, string name, float x)
 	{
+		return Location<LocationInfo>(root, name, x);
+	}
+
+	public static GameObject Location<T>(Transform root, string name, float x) where T : LocationInfo
+	{
 		GameObject location = new GameObject(name);
 		location.transform.parent = root;
-		location.AddComponent<LocationInfo>();
+		location.AddComponent<T>();
 		GameObject view = new GameObject("camera");
 		view.transform.parent = location.transform;
 		view.transform.position = new Vector3(x, 0, -10);

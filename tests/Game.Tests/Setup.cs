@@ -39,11 +39,11 @@ static class Fresh
 		return Object.FindObjectOfType<GameManager>();
 	}
 
-	/// <summary>A touchable object at a world point, in the current location.</summary>
-	public static ItemInfo Item(string name, float x, float y)
+	/// <summary>A touchable object at a world point, in a location (the start location if none).</summary>
+	public static ItemInfo Item(string name, float x, float y, Transform location = null)
 	{
 		GameObject go = new GameObject(name);
-		go.transform.parent = GameObject.Find("location00").transform;
+		go.transform.parent = location != null ? location : GameObject.Find("location00").transform;
 		go.transform.position = new Vector3(x, y, 0);
 		go.AddComponent<Collider>().size = new Vector3(40, 40, 1);
 		go.AddComponent<Renderer>();
