@@ -120,4 +120,27 @@ public class GameSceneTests
 		Assert.Equal("location12", gm.getCurrentLocation().name);
 		Assert.False(gm.getGUIManager().getMapMode());
 	}
+
+	[Fact]
+	public void SpeechChainRunsToItsEndAndCreditsScrollUp()
+	{
+		GameManager gm = Fresh.NewGame(1);
+		GUIManager gui = gm.getGUIManager();
+		bool done = false;
+		gui.setActiveSpeechById("s55_grandpa1", () => done = true);
+		for (int i = 1; i <= 4; i++)
+		{
+			Assert.Equal(AndroidStringsReader.GetString("s55_grandpa" + i), gui.Speech.getActiveSpeechTop());
+			Assert.False(done);
+			EngineHost.Run(MainConsts.SPEECH_TIME + 0.1f);
+		}
+		Assert.True(done);
+		Assert.Null(gui.Speech.getActiveSpeechTop());
+
+		gui.showMessageAnimated(AndroidStringsReader.GetString("credits"), () => { });
+		EngineHost.Run(0.2f);
+		float y = Ui.Find(AndroidStringsReader.GetString("credits")).rect.y;
+		EngineHost.Run(0.5f);
+		Assert.True(Ui.Find(AndroidStringsReader.GetString("credits")).rect.y < y);
+	}
 }
