@@ -140,9 +140,6 @@ namespace UnityEngine
 		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void DeleteAll() { values.Clear(); }
 
-		/// <summary>Forgets what is in memory; the next read loads the file again (a restart).</summary>
-		public static void Reload() { _values = null; }
-
 		public static void Save()
 		{
 			if (string.IsNullOrEmpty(file)) return;

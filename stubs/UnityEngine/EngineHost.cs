@@ -21,7 +21,7 @@ namespace UnityEngine
 
 		/// <summary>Frame step in seconds.</summary>
 		public const float FrameTime = 1f / 30f;
-		public static int frameCount { get; private set; }
+		static int frameCount;
 		/// <summary>What the game logged as errors (exceptions thrown by its messages too).</summary>
 		public static List<string> errors = new List<string>();
 		/// <summary>The scripts given to Application.ExternalEval.</summary>
@@ -69,20 +69,16 @@ namespace UnityEngine
 			loadPending();
 		}
 
-		/// <summary>Builds objects as a scene does: Awake runs once the whole build is done.</summary>
-		public static void Build(Action builder)
+		// Builds objects as a scene does: Awake runs once the whole build is done.
+		static void build(Action builder)
 		{
-			bool outer = _pendingAwake == null;
-			if (outer) _pendingAwake = new List<Component>();
+			_pendingAwake = new List<Component>();
 			try { builder(); }
 			finally
 			{
-				if (outer)
-				{
-					List<Component> list = _pendingAwake;
-					_pendingAwake = null;
-					foreach (Component c in list) awake(c);
-				}
+				List<Component> list = _pendingAwake;
+				_pendingAwake = null;
+				foreach (Component c in list) awake(c);
 			}
 		}
 
@@ -97,7 +93,7 @@ namespace UnityEngine
 				_coroutines.Clear();
 			}
 			Application.loadedLevelName = level;
-			Build(_scenes[level]);
+			build(_scenes[level]);
 		}
 
 		/// <summary>Runs one frame.</summary>
@@ -148,7 +144,6 @@ namespace UnityEngine
 			MouseButton(0, false);
 			Step();
 		}
-		public static void KeyDown() { Input.anyKeyDown = true; }
 		/// <summary>Text typed into the text field drawn next.</summary>
 		public static void Type(string text) { Input.typed += text; }
 
@@ -277,7 +272,7 @@ namespace UnityEngine
 		internal static void stopCoroutines(MonoBehaviour owner, string name)
 		{
 			foreach (Coroutine co in _coroutines)
-				if (co.owner == owner && (name == null || co.methodName == name)) co.done = true;
+				if (co.owner == owner && co.methodName == name) co.done = true;
 		}
 
 		static void stepCoroutine(Coroutine co)
@@ -316,7 +311,6 @@ namespace UnityEngine
 	{
 		public string kind, text;
 		public Rect rect;
-		public int depth;
 		public override string ToString() { return kind + " (" + (int)rect.x + ", " + (int)rect.y + ", " + (int)rect.width + ", " + (int)rect.height + ") \"" + text + "\""; }
 	}
 }

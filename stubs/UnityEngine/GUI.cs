@@ -59,7 +59,7 @@ namespace UnityEngine
 		{
 			Rect screen = r;
 			foreach (Vector2 g in _groups) { screen.x += g.x; screen.y += g.y; }
-			EngineHost.draws.Add(new GuiDraw { kind = kind, rect = screen, text = text, depth = depth });
+			EngineHost.draws.Add(new GuiDraw { kind = kind, rect = screen, text = text });
 			return screen;
 		}
 

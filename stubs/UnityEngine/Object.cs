@@ -56,13 +56,6 @@ namespace UnityEngine
 			if (comp == null) return copy;
 			return copy.components[source.components.IndexOf(comp)];
 		}
-
-		public static void Destroy(Object obj)
-		{
-			GameObject go = obj as GameObject;
-			if (go != null) EngineHost.destroyTree(go);
-			else if (obj != null) obj.destroyed = true;
-		}
 	}
 
 	public sealed class GameObject : Object
@@ -214,12 +207,11 @@ namespace UnityEngine
 			return EngineHost.startCoroutine(this, (IEnumerator)m.Invoke(this, args), methodName);
 		}
 		public void StopCoroutine(string methodName) { EngineHost.stopCoroutines(this, methodName); }
-		public void StopAllCoroutines() { EngineHost.stopCoroutines(this, null); }
 	}
 
 	public enum Space { World, Self }
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		Vector3 _position;
 		Quaternion _rotation = Quaternion.identity;
@@ -240,7 +232,6 @@ namespace UnityEngine
 		public Transform root { get { return _parent == null ? this : _parent.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
 		/// <summary>Children move along with their parent.</summary>
 		public Vector3 position
