@@ -61,4 +61,33 @@ public class InputTests
 		EngineHost.Step();
 		Assert.NotNull(Ui.Find("map_btn"));
 	}
+
+	[Fact]
+	public void ItemPressedAndMovedIsDraggedOntoATarget()
+	{
+		Fresh.NewGame(1);
+		ItemInfo gear = Fresh.Item("itemGear", 100, 50), door = Fresh.Item("door", -100, 50), wall = Fresh.Item("wall", 0, -100);
+		TargetItem target = door.gameObject.AddComponent<TargetItem>();
+		target.colliderActivate = target.colliderDeactivate = target.rendererActivate = target.rendererDeactivate = target.objectActivate = target.objectAnimate = target.soundSource = new GameObject[0];
+		target.animationName = new string[0];
+		target.objectDeactivate = new[] { wall.gameObject };
+		target.acceptItems = new[] { "itemGear" };
+		EngineHost.Step();
+		foreach (Vector3 to in new[] { new Vector3(300, 50, 0), door.transform.position })
+		{
+			Vector3 from = Camera.main.WorldToScreenPoint(gear.transform.position), drop = Camera.main.WorldToScreenPoint(to);
+			EngineHost.MouseMove(from.x, from.y);
+			EngineHost.MouseButton(0, true);
+			EngineHost.Step();
+			EngineHost.MouseMove(drop.x, drop.y);
+			EngineHost.Step();
+			Assert.False(gear.renderer.enabled);
+			EngineHost.MouseButton(0, false);
+			EngineHost.Step();
+			// Dropped off a target, the item is back where it was.
+			Assert.Equal(to.x == 300, gear.renderer.enabled);
+		}
+		Assert.False(wall.gameObject.activeSelf);
+		Assert.False(GameState.getInstance().containsItem("itemGear"));
+	}
 }
