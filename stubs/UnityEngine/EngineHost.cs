@@ -62,11 +62,11 @@ namespace UnityEngine
 			_pendingAdditive = additive;
 		}
 
-		/// <summary>Loads a level at once (the host's start).</summary>
+		/// <summary>Loads a level at once (the host's start); an unknown one logs an error, as LoadLevel does.</summary>
 		public static void LoadScene(string name)
 		{
-			requestLevel(name, false);
-			loadPending();
+			Application.LoadLevel(name);
+			if (_pendingLevel != null) loadPending();
 		}
 
 		// Builds objects as a scene does: Awake runs once the whole build is done.
