@@ -90,4 +90,30 @@ public class InputTests
 		Assert.False(wall.gameObject.activeSelf);
 		Assert.False(GameState.getInstance().containsItem("itemGear"));
 	}
+
+	[Fact]
+	public void ObjectWithAViewZoomsInAndItsInsideTakesTheClicks()
+	{
+		GameManager gm = Fresh.NewGame(1);
+		ItemInfo drawer = Fresh.Item("drawer", 200, 0);
+		drawer.GetComponent<Collider>().size = new Vector3(100, 100, 1);
+		GameObject view = new GameObject("drawerView");
+		view.transform.parent = drawer.transform;
+		view.transform.position = new Vector3(200, 0, -10);
+		view.AddComponent<Camera>().enabled = false;
+		ItemInfo letter = Fresh.Item("letter", 200, 0);
+		letter.transform.parent = drawer.transform;
+		letter.eventBehaviour = "discover";
+		EngineHost.Step();
+		Ui.ClickWorld(new Vector3(200, 0, 0));
+		Assert.Same(drawer.gameObject, gm.getZoomedObject());
+		Assert.False(drawer.collider.enabled);
+		// The camera moves into the drawer's view.
+		EngineHost.Run(2f);
+		Ui.ClickWorld(new Vector3(200, 0, 0));
+		Assert.False(letter.gameObject.activeSelf);
+		Ui.Click("arrow");
+		Assert.Null(gm.getZoomedObject());
+		Assert.True(drawer.collider.enabled);
+	}
 }
