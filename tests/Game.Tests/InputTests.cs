@@ -67,11 +67,7 @@ public class InputTests
 	{
 		Fresh.NewGame(1);
 		ItemInfo gear = Fresh.Item("itemGear", 100, 50), door = Fresh.Item("door", -100, 50), wall = Fresh.Item("wall", 0, -100);
-		TargetItem target = door.gameObject.AddComponent<TargetItem>();
-		target.colliderActivate = target.colliderDeactivate = target.rendererActivate = target.rendererDeactivate = target.objectActivate = target.objectAnimate = target.soundSource = new GameObject[0];
-		target.animationName = new string[0];
-		target.objectDeactivate = new[] { wall.gameObject };
-		target.acceptItems = new[] { "itemGear" };
+		Fresh.Target(door.gameObject, "itemGear").objectDeactivate = new[] { wall.gameObject };
 		EngineHost.Step();
 		foreach (Vector3 to in new[] { new Vector3(300, 50, 0), door.transform.position })
 		{

@@ -39,6 +39,16 @@ static class Fresh
 		return Object.FindObjectOfType<GameManager>();
 	}
 
+	/// <summary>A target that takes the given items, and changes nothing until the test says what.</summary>
+	public static TargetItem Target(GameObject go, params string[] accept)
+	{
+		TargetItem t = go.AddComponent<TargetItem>();
+		t.colliderActivate = t.colliderDeactivate = t.rendererActivate = t.rendererDeactivate = t.objectActivate = t.objectDeactivate = t.objectAnimate = t.soundSource = new GameObject[0];
+		t.animationName = new string[0];
+		t.acceptItems = accept;
+		return t;
+	}
+
 	/// <summary>A touchable object at a world point, in a location (the start location if none).</summary>
 	public static ItemInfo Item(string name, float x, float y, Transform location = null)
 	{

@@ -69,9 +69,7 @@ public class SlipTests
 		wing1.gameObject.AddComponent<Animation>().AddClip("open", 0.2f);
 		wing2.gameObject.AddComponent<Animation>().AddClip("open", 0.5f);
 		hole.setActive(false);
-		TargetItem target = door.gameObject.AddComponent<TargetItem>();
-		target.colliderActivate = target.colliderDeactivate = target.rendererActivate = target.rendererDeactivate = target.objectDeactivate = target.soundSource = new GameObject[0];
-		target.acceptItems = new string[0];
+		TargetItem target = Fresh.Target(door.gameObject);
 		target.objectAnimate = new[] { wing1.gameObject, wing2.gameObject };
 		target.animationName = new[] { "open", "open" };
 		target.objectActivate = new[] { hole.gameObject };

@@ -27,14 +27,7 @@ public class StoryTests
 
 	static T Add<T>(string name) where T : Component { return GameObject.Find(name).AddComponent<T>(); }
 
-	static TargetItem Target(string name, params string[] accept)
-	{
-		TargetItem t = Add<TargetItem>(name);
-		t.colliderActivate = t.colliderDeactivate = t.rendererActivate = t.rendererDeactivate = t.objectActivate = t.objectDeactivate = t.objectAnimate = t.soundSource = new GameObject[0];
-		t.animationName = new string[0];
-		t.acceptItems = accept;
-		return t;
-	}
+	static TargetItem Target(string name, params string[] accept) { return Fresh.Target(GameObject.Find(name), accept); }
 
 	/// <summary>A blinking lamp with its light and bulb.</summary>
 	static void Lamp(string name)
