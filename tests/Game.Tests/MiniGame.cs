@@ -22,13 +22,7 @@ static class MiniGame
 	/// <summary>A touchable piece at a point of the game's view, counted from its centre.</summary>
 	public static GameObject Piece(GameObject parent, string name, float x, float y)
 	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		go.transform.position = new Vector3(1000 + x, y, 0);
-		go.AddComponent<Collider>().size = new Vector3(40, 40, 1);
-		go.AddComponent<Renderer>();
-		go.AddComponent<ItemInfo>();
-		return go;
+		return Fresh.Item(name, 1000 + x, y, parent.transform).gameObject;
 	}
 
 	/// <summary>A diode with its green and red lights.</summary>
