@@ -17,6 +17,8 @@ public class InputController : MonoBehaviour {
 	private GameObject _pressed;
 	private Vector3 _pressedAt;
 	private bool _itemDragged;
+	// The press was in the world: not on the HUD, a message, the diary or the map.
+	private bool _worldPress;
 
 	void Start () {
 		_gameManager = transform.root.GetComponent<GameManager>();
@@ -27,6 +29,7 @@ public class InputController : MonoBehaviour {
 		if (_gameManager.getCurrentLocation() == null)
 			return;
 		if (_gui.getMapMode()) {
+			_worldPress = false;
 			if (Input.GetMouseButtonDown(0) && MiniMap.manageClicks(_gameManager))
 				_gui.turnOffMap();
 			return;
@@ -39,13 +42,15 @@ public class InputController : MonoBehaviour {
 		if (Input.GetMouseButtonDown(0)) {
 			_pressed = hit;
 			_pressedAt = mouse;
+			_worldPress = free;
 		}
-		if (_pressed != null && !_itemDragged && isInventoryItem(_pressed) && Vector3.Distance(mouse, _pressedAt) > DRAG_DISTANCE) {
+		// The drag takes the sprite named after the object; a stacked item is picked up by a click.
+		if (_pressed != null && !_itemDragged && isInventoryItem(_pressed) && hasSprite(_pressed.name) && Vector3.Distance(mouse, _pressedAt) > DRAG_DISTANCE) {
 			_gui.startMoveItemDrag(_pressed);
 			_itemDragged = true;
 		}
 		if (Input.GetMouseButtonUp(0)) {
-			if (free && !_itemDragged)
+			if (free && _worldPress && !_itemDragged)
 				click(hit);
 			_pressed = null;
 			_itemDragged = false;
@@ -61,6 +66,7 @@ public class InputController : MonoBehaviour {
 		}
 	}
 
+	// The mini-games drawn by the GUI read the mouse themselves and clear the count on a valid move.
 	public void resetUselessClicks () {
 		_uselessClicks = 0;
 	}
@@ -79,27 +85,20 @@ public class InputController : MonoBehaviour {
 			_gameManager.bonusHit(hit.collider);
 		else if (hit.tag == "gold_coin")
 			_gameManager.goldHit(hit.collider);
-		else if (isInventoryItem(hit))
+		else if (isInventoryItem(hit)) {
 			_gameManager.moveItemToInventory(hit.collider);
+			_gameManager.eventHit(hit);
+		}
 		else if (hit.GetComponent<CatControl>() != null)
 			hit.GetComponent<CatControl>().onTouch();
 		else if (zoomCamera(hit) != null && _gameManager.getZoomedObject() != hit)
 			_gameManager.gotoCameraZoom(zoomCamera(hit), hit, true, false);
-		else {
-			TargetItem target = hit.GetComponent<TargetItem>();
-			bool used = speech || (info != null && info.changeLocation != null)
-				|| (target != null && (target.allowClick || target.acceptItems.Length == 0));
-			// A mini-game clears the count itself on a valid move.
-			if (!used) _uselessClicks++;
+		else
 			_gameManager.eventHit(hit);
-			if (!used) {
-				checkClickLimit();
-				return;
-			}
-		}
 		_uselessClicks = 0;
 	}
 
+	// A useless click hits no object.
 	private void uselessClick () {
 		_uselessClicks++;
 		checkClickLimit();
@@ -116,10 +115,17 @@ public class InputController : MonoBehaviour {
 
 	private GameObject objectAt (Vector3 mouse) {
 		Camera cam = Camera.main;
-		RaycastHit hit;
-		if (cam != null && Physics.Raycast(cam.ScreenPointToRay(mouse), out hit, cam.farClipPlane))
-			return hit.transform.gameObject;
-		return null;
+		GameObject nearest = null;
+		float distance = float.MaxValue;
+		if (cam == null)
+			return null;
+		// An object whose renderer is switched off is hidden and takes no click; click areas have none.
+		foreach (RaycastHit hit in Physics.RaycastAll(cam.ScreenPointToRay(mouse), cam.farClipPlane))
+			if (hit.distance < distance && (hit.collider.renderer == null || hit.collider.renderer.enabled)) {
+				nearest = hit.transform.gameObject;
+				distance = hit.distance;
+			}
+		return nearest;
 	}
 
 	// An item goes to the inventory when it has a sprite there, under its name or its multiID.
@@ -127,7 +133,10 @@ public class InputController : MonoBehaviour {
 		ItemInfo info = go.GetComponent<ItemInfo>();
 		if (info == null || go.tag == "bonus_item" || go.tag == "gold_coin")
 			return false;
-		string itemName = info.multiID != null && info.multiID != "" ? info.multiID : go.name;
+		return hasSprite(info.multiID != null && info.multiID != "" ? info.multiID : go.name);
+	}
+
+	private bool hasSprite (string itemName) {
 		return Resources.Load<Sprite>("_Sprites/" + itemName) != null;
 	}
 

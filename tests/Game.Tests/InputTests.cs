@@ -16,20 +16,76 @@ public class InputTests
 	}
 
 	[Fact]
-	public void ClickOnAnEventObjectReachesTheLocation()
+	public void ReleaseAfterAPressOnAMessageDoesNothingInTheWorld()
 	{
-		Fresh.NewGame(1);
-		Fresh.Item("box", -100, 0).eventBehaviour = "discover";
+		GameManager gm = Fresh.NewGame(1);
+		gm.getGUIManager().showMessage("note", delegate() {});
 		EngineHost.Step();
-		Ui.ClickWorld(new Vector3(-100, 0, 0));
-		Assert.Null(GameObject.Find("box"));
+		Rect close = Ui.Find("Close").rect;
+		Fresh.Item("itemGear", close.x + close.width / 2 - Screen.width / 2, Screen.height / 2 - close.y - close.height / 2);
+		Ui.Click("Close");
+		EngineHost.Run(3f);
+		Assert.Null(gm.getGUIManager().Messages.getActiveMessage());
+		Assert.False(GameState.getInstance().containsItem("itemGear"));
 	}
 
 	[Fact]
-	public void UselessClicksPastTheLimitRestartTheHintRefill()
+	public void PickedUpItemReachesTheLocation()
+	{
+		StoryTests.GrandpaDoor();
+		ItemInfo board = Fresh.Item("switchesGameEvent", 300, 0, GameObject.Find("location12").transform);
+		board.collider.enabled = false;
+		// The ladder has made the key reachable.
+		GameObject key = GameObject.Find("itemKeyGrandpaDoor");
+		key.collider.enabled = true;
+		Ui.ClickWorld(key.transform.position);
+		EngineHost.Run(3f);
+		Assert.True(GameState.getInstance().containsItem("itemKeyGrandpaDoor"));
+		Assert.True(board.collider.enabled);
+	}
+
+	[Fact]
+	public void HiddenObjectsTakeNoClicksAndTheClickGoesBehind()
+	{
+		Fresh.NewGame(1);
+		// The scene anew with a coin of another difficulty, which the game hides, before a click area with no renderer.
+		EngineHost.LoadScene(MainConsts.SCENE_GRANDPA_HOUSE_S);
+		Fresh.Item("coin_hard_1", 100, 0).tag = "gold_coin";
+		GameObject area = new GameObject("area");
+		area.transform.parent = GameObject.Find("location00").transform;
+		area.transform.position = new Vector3(100, 0, 5);
+		area.AddComponent<Collider>().size = new Vector3(40, 40, 1);
+		area.AddComponent<ItemInfo>().eventBehaviour = "discover";
+		EngineHost.Run(0.5f);
+		Ui.ClickWorld(new Vector3(100, 0, 0));
+		EngineHost.Run(3f);
+		Assert.Equal(0, GameState.getInstance().getGold());
+		Assert.False(area.activeSelf);
+	}
+
+	[Fact]
+	public void StackedItemPressedAndMovedIsPickedUp()
+	{
+		Fresh.NewGame(1);
+		Fresh.Item("hat1", 100, 50).multiID = "itemHat_multi5";
+		EngineHost.Step();
+		Vector3 at = Camera.main.WorldToScreenPoint(new Vector3(100, 50, 0));
+		EngineHost.MouseMove(at.x, at.y);
+		EngineHost.MouseButton(0, true);
+		EngineHost.Step();
+		EngineHost.MouseMove(at.x + 15, at.y);
+		EngineHost.Step();
+		EngineHost.MouseButton(0, false);
+		EngineHost.Run(3f);
+		Assert.DoesNotContain(EngineHost.errors, e => e.Contains("No sprite"));
+		Assert.True(GameState.getInstance().containsItem("itemHat_multi5"));
+	}
+
+	[Fact]
+	public void OnlyClicksOnNothingCountAsUselessAndTheirLimitRestartsTheHintRefill()
 	{
 		GameManager gm = Fresh.NewGame(2);
-		Fresh.Item("itemGear", 100, 50);
+		Fresh.Item("box", 100, 50);
 		EngineHost.Step();
 		GUIManager gui = gm.getGUIManager();
 		gui.setHintState(0);
@@ -38,8 +94,8 @@ public class InputTests
 		Ui.Click("Close");
 		Vector3 empty = new Vector3(-200, 100, 0);
 		Ui.ClickWorld(empty);
-		// A used click clears the count.
-		Ui.ClickWorld(new Vector3(100, 50, 0));
+		// A click on an object, whatever it does, is not useless and clears the count.
+		for (int i = 0; i <= MainConsts.CLICK_LIMIT_HARD; i++) Ui.ClickWorld(new Vector3(100, 50, 0));
 		for (int i = 0; i < MainConsts.CLICK_LIMIT_HARD; i++) Ui.ClickWorld(empty);
 		Assert.Equal(0, gui.getHintState());
 		Ui.ClickWorld(empty);

@@ -135,7 +135,7 @@ public class StoryTests
 		Assert.Equal(AndroidStringsReader.GetString("s00_tut1"), Speech());
 	}
 
-	static GameObject GrandpaDoor()
+	internal static GameObject GrandpaDoor()
 	{
 		GameObject loc = Chapter<Location12>("location12", "tooHighBulbDropArea", "unpluggedEvent", "areaLamp", "itemKeyGrandpaDoor", "brokenBulbEvent",
 			"GrandpaDoor", "DoorBulb2Bulb", "12gotoLocation20", "Point lightDoor1", "Point lightDoor2", "Bulb12");
