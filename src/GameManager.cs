@@ -59,6 +59,10 @@ public class GameManager : MonoBehaviour {
 		if(_firstUpdate) {
 			if(!gs.isLoaded) gs.LoadGame(this);
 			
+			// Start never runs on objects that the scene holds inactive, so they get their saved state here.
+			foreach(ItemInfo item in GetComponentsInChildren<ItemInfo>(true))
+				if(!item.gameObject.activeInHierarchy) item.Start();
+			
 			LocationInfo[] deactivateLocations = FindObjectsOfType<LocationInfo>();
 			foreach( LocationInfo obj in deactivateLocations) {
 				obj.onDeactivate();

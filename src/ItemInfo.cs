@@ -21,7 +21,8 @@ public class ItemInfo : MonoBehaviour {
 	private bool _colliderBeforeZoom;
 
 	// A saved state wins over the scene's own, so a reload shows the object as it was left.
-	void Start () {
+	// GameManager calls it for the objects that the scene holds inactive.
+	public void Start () {
 		string key = name + "_";
 		if (!SaveManager.containsKey(key + "active"))
 			return;

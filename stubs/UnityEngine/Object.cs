@@ -165,6 +165,16 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponentInChildren<T>() where T : class { return gameObject.GetComponentInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class
+		{
+			List<T> found = new List<T>();
+			if (!includeInactive && !gameObject.activeInHierarchy) return found.ToArray();
+			foreach (Component c in gameObject.components)
+				if (c is T) found.Add(c as T);
+			foreach (Transform t in transform.children)
+				found.AddRange(t.GetComponentsInChildren<T>(includeInactive));
+			return found.ToArray();
+		}
 
 		public Animation animation { get { return gameObject.animation; } }
 		public Camera camera { get { return gameObject.camera; } }

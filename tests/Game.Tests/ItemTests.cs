@@ -26,6 +26,38 @@ public class ItemTests
 		Assert.Equal(new Vector3(120, 5, 0), lamp.transform.position);
 	}
 
+	/// <summary>The plain game scene with a secret door that it holds inactive and a wall that opens it when the gear is dropped.</summary>
+	static void SecretDoor()
+	{
+		Scenes.GameScene();
+		ItemInfo secret = Fresh.Item("secretDoor", -100, 0);
+		Fresh.Target(Fresh.Item("wall", 100, 0).gameObject, "itemGear").objectActivate = new[] { secret.gameObject };
+		secret.gameObject.SetActive(false);
+	}
+
+	[Fact]
+	public void ObjectSwitchedOnInPlayIsOnAfterContinue()
+	{
+		Fresh.NewGame(1);
+		EngineHost.RegisterScene(MainConsts.SCENE_GRANDPA_HOUSE_S, SecretDoor);
+		EngineHost.LoadScene(MainConsts.SCENE_GRANDPA_HOUSE_S);
+		EngineHost.Run(0.5f);
+		GameState.getInstance().addInventoryItem(Resources.Load<Sprite>("_Sprites/itemGear"), null);
+		StoryTests.Drag("itemGear", GameObject.Find("wall"));
+		Assert.NotNull(GameObject.Find("secretDoor"));
+		Ui.Click("menu_btn");
+		EngineHost.Run(1f);
+
+		Fresh.Restart();
+		EngineHost.RegisterScene(MainConsts.SCENE_GRANDPA_HOUSE_S, SecretDoor);
+		EngineHost.LoadScene(MainConsts.SCENE_MAIN_MENU_S);
+		EngineHost.Run(1f);
+		Ui.Click("Continue");
+		EngineHost.Run(1f);
+		Assert.Equal(MainConsts.SCENE_GRANDPA_HOUSE_S, Application.loadedLevelName);
+		Assert.NotNull(GameObject.Find("secretDoor"));
+	}
+
 	[Fact]
 	public void PickedUpItemsStackInTheInventoryByMultiID()
 	{

@@ -50,7 +50,7 @@ public class StoryTests
 	static void Give(string item) { GameState.getInstance().addInventoryItem(Resources.Load<Sprite>("_Sprites/" + item), null); }
 
 	/// <summary>Drags an inventory item onto a world point, through the inventory panel.</summary>
-	static void Drag(string item, GameObject onto)
+	internal static void Drag(string item, GameObject onto)
 	{
 		EngineHost.MouseMove(40, Screen.height - 40);
 		EngineHost.Run(0.1f);
