@@ -17,7 +17,7 @@ public static class Scenes
 		"ramka_btn_big", 768, 256, "ramka_small_inv", 256, 256, "ramka_small_XL", 1024, 160, "LOGO2", 768, 384,
 		"inventory_btn", 128, 128, "instr_btn", 128, 128, "hint_btn", 128, 128, "skip_btn", 128, 128,
 		"menu_btn", 128, 128, "map_btn", 128, 128, "diary_icon", 128, 128, "diary_icon2", 128, 128,
-		"inventory_a", 256, 768, "licznik_01_00", 32, 128, "licznik_01_01", 32, 128, "licznik_01_02", 32, 128,
+		"inventory_a", 256, 640, "licznik_01_00", 32, 128, "licznik_01_01", 32, 128, "licznik_01_02", 32, 128,
 		"licznik_01_03", 32, 128, "licznik_01_04", 32, 128, "border", 64, 64, "arrow", 96, 96, "hintGear", 128, 128,
 		"cursorPointer", 32, 32, "cursorHand", 32, 32, "cursorMagnifier", 32, 32, "cursorWalk", 32, 32,
 		"map01", 1024, 768, "map01a", 1024, 768, "map02", 1024, 768, "green_circle", 32, 32, "blue_circle", 32, 32,

@@ -170,8 +170,8 @@ public class MemoryGameManager : miniGameManager {
         // Cards are randomly shuffled into their respective positions onscreen
         // through 30 random switches in order.
         for(int i=0; i<30; i++) {
-				int i1 = Random.Range(0, 11);
-				int i2 = Random.Range(0, 11);
+				int i1 = Random.Range(0, _slices.Length);
+				int i2 = Random.Range(0, _slices.Length);
 				
 				// Swaps only the grid positions. Array slots, and therefore the pairing, are
 				// unchanged.

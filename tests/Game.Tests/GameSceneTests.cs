@@ -101,12 +101,12 @@ public class GameSceneTests
 		{
 			TwoLocations();
 			GameObject.Find("location00").name = "location10";
-			GameObject.Find("location01").name = "location12";
+			GameObject.Find("location01").name = "location11";
 		});
 		GameState.getInstance().setScene(null, MainConsts.SCENE_GRANDPA_CORRIDOR_S);
 		EngineHost.Run(1.5f);
 		GameManager gm = Object.FindObjectOfType<GameManager>();
-		gm.goToLocation(GameObject.Find("location12"));
+		gm.goToLocation(GameObject.Find("location11"));
 		gm.goToLocation(GameObject.Find("location10"));
 		gm.setMiniMapEnabled(MainConsts.MAP_GRANDPA_HOUSE);
 		EngineHost.Step();
@@ -114,11 +114,25 @@ public class GameSceneTests
 		Assert.True(gm.getGUIManager().getMapMode());
 		Assert.NotNull(Ui.Find("blue_circle"));
 		Assert.NotNull(Ui.Find("exclamation"));
-		// Green circles mark the visited places, location00 of the first scene and location12, then the legend.
+		// Green circles mark the visited places, location00 of the first scene and location11, then the legend.
 		Rect visited = EngineHost.draws.FindAll(d => d.text == "green_circle")[1].rect;
 		Ui.ClickAt(visited.x + 5, visited.y + 5);
-		Assert.Equal("location12", gm.getCurrentLocation().name);
+		Assert.Equal("location11", gm.getCurrentLocation().name);
 		Assert.False(gm.getGUIManager().getMapMode());
+
+		// A marker in another scene: the game saves that scene and location, then loads them.
+		// Markers come in the order the places were opened: location00, location10, location11; the current one is blue.
+		foreach (string[] to in new[] { new[] { MainConsts.SCENE_GRANDPA_HOUSE_S, "location00", "0" }, new[] { MainConsts.SCENE_GRANDPA_CORRIDOR_S, "location11", "1" } })
+		{
+			Ui.Click("map_btn");
+			visited = EngineHost.draws.FindAll(d => d.text == "green_circle")[int.Parse(to[2])].rect;
+			Ui.ClickAt(visited.x + 5, visited.y + 5);
+			Assert.Equal(to[0], GameState.getInstance().getSceneNumber());
+			Assert.Equal(to[1], SaveManager.getStringKey("location"));
+			EngineHost.Run(1.5f);
+			gm = Object.FindObjectOfType<GameManager>();
+			Assert.Equal(to[1], gm.getCurrentLocation().name);
+		}
 	}
 
 	[Fact]

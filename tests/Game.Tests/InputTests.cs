@@ -103,7 +103,7 @@ public class InputTests
 	}
 
 	[Fact]
-	public void MapItemUsedFromTheInventoryEnablesItsMap()
+	public void InventoryPanelUsesAMapItemAndScrolls()
 	{
 		GameManager gm = Fresh.NewGame(1);
 		GameState.getInstance().addInventoryItem(Resources.Load<Sprite>("_Sprites/itemPapers"), null);
@@ -116,6 +116,17 @@ public class InputTests
 		Assert.True(GameState.getInstance().containsItem("itemPapers"));
 		EngineHost.Step();
 		Assert.NotNull(Ui.Find("map_btn"));
+
+		// Past four items the panel's lower arrow scrolls the list; it lies clear of the menu button.
+		foreach (string item in new[] { "itemGear", "itemBroom", "itemCandle", "itemLom" })
+			GameState.getInstance().addInventoryItem(Resources.Load<Sprite>("_Sprites/" + item), null);
+		EngineHost.Step();
+		Assert.Null(Ui.Find("itemLom"));
+		Rect panel = Ui.Find("inventory_a").rect;
+		Ui.ClickAt(panel.x + panel.width * 0.346f, panel.y + panel.height * 0.94f);
+		Assert.NotNull(Ui.Find("itemLom"));
+		EngineHost.Run(1.5f);
+		Assert.Equal(MainConsts.SCENE_GRANDPA_HOUSE_S, Application.loadedLevelName);
 	}
 
 	[Fact]

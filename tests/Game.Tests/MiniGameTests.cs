@@ -110,6 +110,8 @@ public class MiniGameTests
 		MemoryGameManager memory = loc.AddComponent<MemoryGameManager>();
 		memory.cardGraphic = Enumerable.Range(0, 6).Select(i => MiniGame.Texture("card" + i, 128, 192)).ToArray();
 		MiniGame.Start<MemoryGameManager>(loc);
+		// The shuffle moves every card, the last one drawn too.
+		Assert.NotEqual(new[] { 3, 2 }, MiniGame.Cell(MiniGame.Tiles("card", 12)[11], 4, 3, 4));
 		// Look at every card once: it shows its face while selected, and a second click turns it back.
 		Dictionary<string, List<Rect>> faces = new Dictionary<string, List<Rect>>();
 		foreach (GuiDraw card in MiniGame.Tiles("card", 12).ToList())
