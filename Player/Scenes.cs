@@ -141,10 +141,12 @@ public static class Scenes
 	public static void GameScene()
 	{
 		GameObject root = Root("Scene");
+		// MessageSystem's Update runs first, as its comment asks of the engine's script order.
+		MessageSystem messages = root.AddComponent<MessageSystem>();
 		GameManager gm = root.AddComponent<GameManager>();
 		GUIManager gui = root.AddComponent<GUIManager>();
 		gui.rsHolder = AddResHolder(root);
-		gui.Messages = root.AddComponent<MessageSystem>();
+		gui.Messages = messages;
 		gui.AnimatedMessages = root.AddComponent<AnimatedMessage>();
 		gui.diaryPage = root.AddComponent<DiaryPage>();
 		gui.Speech = root.AddComponent<SpeechSystem>();

@@ -120,8 +120,8 @@ public class ItemInfo : MonoBehaviour {
 
 	/// <summary>
 	/// Plays the clip on this object's animation, or on a child's; onDone gets this object when it
-	/// ends, and the location hears of it through GameManager.animationEndEvent. found tells that
-	/// the clip follows the last one played rather than starting the object's clips over.
+	/// ends, and the location hears of it through GameManager.animationEndEvent. found (the clip
+	/// follows the last one played) is taken and not used.
 	/// </summary>
 	public void playAnimation (string clip, SpriteMovedEventHandler onDone = null, bool found = false) {
 		Animation anim = animation != null ? animation : GetComponentInChildren<Animation>();

@@ -44,17 +44,15 @@ namespace UnityEngine
 			return result;
 		}
 
-		/// <summary>Copies a game object (or a component's object) with its components and children.</summary>
+		/// <summary>Copies a game object with its components and children.</summary>
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			Component comp = original as Component;
-			GameObject source = comp != null ? comp.gameObject : (GameObject)original;
+			GameObject source = (GameObject)original;
 			GameObject copy = EngineHost.cloneTree(source, null);
 			copy.name = source.name + "(Clone)";
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			if (comp == null) return copy;
-			return copy.components[source.components.IndexOf(comp)];
+			return copy;
 		}
 	}
 
@@ -132,17 +130,11 @@ namespace UnityEngine
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
-		/// <summary>The first active object with this name, or the object at a "parent/child" path.</summary>
+		/// <summary>The first active object with this name.</summary>
 		public static GameObject Find(string name)
 		{
-			string[] path = name.Split('/');
 			foreach (GameObject go in EngineHost.liveObjects())
-			{
-				if (!go.activeInHierarchy || go.name != path[0]) continue;
-				if (path.Length == 1) return go;
-				Transform t = go.transform.Find(name.Substring(path[0].Length + 1));
-				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-			}
+				if (go.activeInHierarchy && go.name == name) return go;
 			return null;
 		}
 
@@ -254,19 +246,12 @@ namespace UnityEngine
 		}
 		public Quaternion rotation { get { return _rotation; } set { _rotation = value; } }
 
-		/// <summary>A child by name, or a "child/grandchild" path.</summary>
+		/// <summary>A child by name.</summary>
 		public Transform Find(string name)
 		{
-			Transform t = this;
-			foreach (string part in name.Split('/'))
-			{
-				Transform next = null;
-				foreach (Transform c in t.children)
-					if (c.name == part) { next = c; break; }
-				if (next == null) return null;
-				t = next;
-			}
-			return t;
+			foreach (Transform c in children)
+				if (c.name == name) return c;
+			return null;
 		}
 		public Transform FindChild(string name) { return Find(name); }
 

@@ -1,8 +1,7 @@
 // Stand-in for the game's web servers: the licence server and the shop's order server that the game
 // calls at fixed addresses. It listens on 127.0.0.1 and is reached as an HTTP proxy (http_proxy), so
 // the path of each request decides the answer, whatever host the game named. No key and no order is
-// ever listed: license_status.php always refuses and zzs_fs_status.php always answers unpaid;
-// zzs_fs_start.php and scene.php answer OK.
+// ever listed: license_status.php always refuses and zzs_fs_status.php always answers unpaid.
 using System;
 using System.IO;
 using System.Net;
@@ -29,8 +28,6 @@ public class WebServers
 
 	/// <summary>How many requests have been answered.</summary>
 	public int Requests { get { return _requests; } }
-
-	public void Stop() { _listener.Stop(); }
 
 	async Task acceptLoop()
 	{
@@ -71,8 +68,6 @@ public class WebServers
 		{
 			case "license_status.php": return "";
 			case "zzs_fs_status.php": return "";
-			case "zzs_fs_start.php": return "OK";
-			case "scene.php": return "OK";
 			default: return null;
 		}
 	}

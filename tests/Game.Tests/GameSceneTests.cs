@@ -23,12 +23,7 @@ public class GameSceneTests
 		EngineHost.Run(1f);
 		Assert.Equal(MainConsts.SCENE_MAIN_MENU_S, Application.loadedLevelName);
 
-		Fresh.Restart();
-		EngineHost.RegisterScene(MainConsts.SCENE_GRANDPA_HOUSE_S, TwoLocations);
-		EngineHost.LoadScene(MainConsts.SCENE_MAIN_MENU_S);
-		EngineHost.Run(1f);
-		Ui.Click("Continue");
-		EngineHost.Run(1f);
+		Fresh.Continue(TwoLocations);
 		Assert.Equal(MainConsts.SCENE_GRANDPA_HOUSE_S, Application.loadedLevelName);
 		gm = Object.FindObjectOfType<GameManager>();
 		Assert.Equal("location01", gm.getCurrentLocation().name);

@@ -90,7 +90,7 @@ public class InputTests
 		GUIManager gui = gm.getGUIManager();
 		gui.setHintState(0);
 		// A full gauge first shows the hint tutorial.
-		EngineHost.Step();
+		EngineHost.Run(0.1f);
 		Ui.Click("Close");
 		Vector3 empty = new Vector3(-200, 100, 0);
 		Ui.ClickWorld(empty);

@@ -48,12 +48,7 @@ public class ItemTests
 		Ui.Click("menu_btn");
 		EngineHost.Run(1f);
 
-		Fresh.Restart();
-		EngineHost.RegisterScene(MainConsts.SCENE_GRANDPA_HOUSE_S, SecretDoor);
-		EngineHost.LoadScene(MainConsts.SCENE_MAIN_MENU_S);
-		EngineHost.Run(1f);
-		Ui.Click("Continue");
-		EngineHost.Run(1f);
+		Fresh.Continue(SecretDoor);
 		Assert.Equal(MainConsts.SCENE_GRANDPA_HOUSE_S, Application.loadedLevelName);
 		Assert.NotNull(GameObject.Find("secretDoor"));
 	}
@@ -75,6 +70,7 @@ public class ItemTests
 		Assert.Null(GameObject.Find("hat1"));
 		Assert.Null(GameObject.Find("hat2"));
 		Assert.Null(gs.getNextLateDelegate());
+		Assert.Equal("bip_1", gm.GetComponent<AudioSource>().clip.name);
 	}
 
 	[Fact]

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -23,22 +25,23 @@ public class LocalisationTests
 		Assert.Contains(EngineHost.errors, e => e.Contains("no_such_id"));
 	}
 
+	/// <summary>Every GetString("...") id in the scripts and the pickup line of every shipped item sprite.</summary>
 	[Fact]
 	public void EveryIdTheCodeNamesIsShipped()
 	{
 		Fresh.Engine();
 		AndroidStringsReader.LoadLocalization("system");
-		foreach (string file in new[] { "string-keys.txt", "item-names.txt" })
-			foreach (string id in System.IO.File.ReadAllLines(System.IO.Path.Combine(SharedDir(), file)))
-				if (id.Trim() != "" && !id.StartsWith("#"))
-					Assert.True(AndroidStringsReader.GetString(id.Trim()) != null, id);
-	}
-
-	static string SharedDir()
-	{
-		for (string d = System.AppContext.BaseDirectory; d != null; d = System.IO.Path.GetDirectoryName(d))
-			if (System.IO.File.Exists(System.IO.Path.Combine(d, "..", "shared", "string-keys.txt")))
-				return System.IO.Path.Combine(d, "..", "shared");
-		throw new System.Exception("shared/ not found");
+		string src = System.AppContext.BaseDirectory;
+		while (!System.IO.File.Exists(System.IO.Path.Combine(src, "Game.sln"))) src = System.IO.Path.GetDirectoryName(src);
+		src = System.IO.Path.Combine(src, "src");
+		List<string> ids = new List<string>();
+		foreach (string file in System.IO.Directory.GetFiles(src, "*.cs"))
+			foreach (Match m in Regex.Matches(System.IO.File.ReadAllText(file), @"GetString\(\s*""([^""]+)""\s*\)"))
+				ids.Add(m.Groups[1].Value);
+		foreach (string sprite in System.IO.Directory.GetFiles(System.IO.Path.Combine(src, "Resources", "_Sprites"), "*.png"))
+			ids.Add(System.IO.Path.GetFileNameWithoutExtension(sprite));
+		Assert.True(ids.Count > 100);
+		foreach (string id in ids)
+			Assert.True(AndroidStringsReader.GetString(id) != null, id);
 	}
 }

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -40,24 +39,29 @@ public class PayWallTests
 	}
 
 	[Fact]
-	public void OpenGoldDialogChecksOrdersThatStayUnpaid()
+	public void GoldButtonOfAFreeToPlayBuildStaysBehindTheDemoGate()
 	{
-		Fresh.Engine();
-		EngineHost.LoadScene(MainConsts.SCENE_MAIN_MENU_S);
-		EngineHost.Step();
-		GameState gs = GameState.getInstance();
-		gs.addSuperVar("gold", "5");
-		gs.addSuperVar("gold_guid", "0f8c");
-		// The gold dialog, as its button opens it in a free-to-play build.
-		GUIMainMenu menu = Object.FindObjectOfType<GUIMainMenu>();
-		typeof(GUIMainMenu).GetField("_goldMode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(menu, true);
-		typeof(GUIMainMenu).GetField("orderdelayCount", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(menu, 1f);
-		int before = servers.Requests;
-		EngineHost.Run(1.2f);
-		Assert.Equal(before + 1, servers.Requests);
-		Assert.Equal(5, gs.getGold());
-		Assert.Equal("0f8c", gs.getSuperVar("gold_guid"));
-		EngineHost.Run(MainConsts.ORDER_CHECK_MENU_GOLD);
-		Assert.Equal(before + 2, servers.Requests);
+		bool free2play = MainConsts.FREE2PLAY;
+		MainConsts.FREE2PLAY = true;
+		try
+		{
+			Fresh.Engine();
+			EngineHost.LoadScene(MainConsts.SCENE_MAIN_MENU_S);
+			EngineHost.Run(0.5f);
+			GameState gs = GameState.getInstance();
+			gs.addSuperVar("gold", "5");
+			gs.addSuperVar("gold_guid", "0f8c");
+			int before = servers.Requests;
+			Ui.Click("Buy gold");
+			EngineHost.Run(MainConsts.ORDER_CHECK_MENU_GOLD + 1.2f);
+			// The demo answers with the sponsor message: no gold dialog opens and no order is checked.
+			Assert.Equal(AndroidStringsReader.GetString("general_sponsor"), Object.FindObjectOfType<GUIMainMenu>().Messages.getActiveMessage());
+			Assert.Equal(before, servers.Requests);
+			Assert.Equal(5, gs.getGold());
+		}
+		finally
+		{
+			MainConsts.FREE2PLAY = free2play;
+		}
 	}
 }

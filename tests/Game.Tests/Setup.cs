@@ -27,6 +27,17 @@ static class Fresh
 		Scenes.RegisterAll();
 	}
 
+	/// <summary>A restart of the Player with this game scene builder, then Continue from the main menu.</summary>
+	public static void Continue(System.Action gameScene)
+	{
+		Restart();
+		EngineHost.RegisterScene(MainConsts.SCENE_GRANDPA_HOUSE_S, gameScene);
+		EngineHost.LoadScene(MainConsts.SCENE_MAIN_MENU_S);
+		EngineHost.Run(1f);
+		Ui.Click("Continue");
+		EngineHost.Run(1f);
+	}
+
 	/// <summary>New game at a difficulty, as the menu starts it, in the Player's plain game scene.</summary>
 	public static GameManager NewGame(int difficulty)
 	{

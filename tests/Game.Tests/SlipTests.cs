@@ -84,17 +84,6 @@ public class SlipTests
 	}
 
 	[Fact]
-	public void PickupSoundIsFound()
-	{
-		GameManager gm = Fresh.NewGame(1);
-		Fresh.Item("itemGear", 100, 0);
-		EngineHost.Step();
-		gm.moveItemToInventory(GameObject.Find("itemGear").collider);
-		EngineHost.Run(3f);
-		Assert.Equal("bip_1", gm.GetComponent<AudioSource>().clip.name);
-	}
-
-	[Fact]
 	public void GameSceneStartedWithoutASaveGoesToItsStartLocation()
 	{
 		Fresh.Engine();

@@ -1,8 +1,15 @@
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 public class StartTests
 {
+	static int Progress()
+	{
+		GuiDraw label = EngineHost.draws.Find(d => d.rect.y == Screen.height - 30);
+		return int.Parse(Regex.Match(label.text, @"^Downloading\.\.\. (\d+)%$").Groups[1].Value);
+	}
+
 	[Fact]
 	public void BootSceneStreamsTheMainMenuThroughTheLoader()
 	{
@@ -11,9 +18,12 @@ public class StartTests
 		EngineHost.Run(0.3f);
 		LoadingManager lm = LoadingManager.getInstance();
 		Assert.Equal(MainConsts.SCENE_MAIN_MENU_S, lm.getLastDownloadRequest());
-		Assert.Contains("%", Ui.Find(lm.getDownloadProgressMessage()).text);
+		// The menu streams in over a second: the bottom-left label shows how far it has come.
+		Assert.InRange(Progress(), 27, 33);
+		EngineHost.Run(0.3f);
+		Assert.InRange(Progress(), 57, 63);
 
-		EngineHost.Run(1f);
+		EngineHost.Run(0.5f);
 		Assert.Equal(MainConsts.SCENE_MAIN_MENU_S, Application.loadedLevelName);
 		Assert.Equal(string.Empty, lm.getLastDownloadRequest());
 		// The menu's start has cleared the request that brought it.
