@@ -42,7 +42,9 @@ public class InputController : MonoBehaviour {
 		if (Input.GetMouseButtonDown(0)) {
 			_pressed = hit;
 			_pressedAt = mouse;
-			_worldPress = free;
+			// The HUD's check leaves out the credits, whose button also acts on the press.
+			AnimatedMessage credits = _gui.AnimatedMessages;
+			_worldPress = free && (credits == null || credits.getActiveMessage() == null || !credits.theRect().Contains(new Vector2(mouse.x, Screen.height - mouse.y)));
 		}
 		// The drag takes the sprite named after the object; a stacked item is picked up by a click.
 		if (_pressed != null && !_itemDragged && isInventoryItem(_pressed) && hasSprite(_pressed.name) && Vector3.Distance(mouse, _pressedAt) > DRAG_DISTANCE) {

@@ -18,14 +18,19 @@ public class InputTests
 	[Fact]
 	public void ReleaseAfterAPressOnAMessageDoesNothingInTheWorld()
 	{
-		GameManager gm = Fresh.NewGame(1);
-		gm.getGUIManager().showMessage("note", delegate() {});
+		GUIManager gui = Fresh.NewGame(1).getGUIManager();
+		gui.showMessage("note", delegate() {});
 		EngineHost.Step();
 		Rect close = Ui.Find("Close").rect;
 		Fresh.Item("itemGear", close.x + close.width / 2 - Screen.width / 2, Screen.height / 2 - close.y - close.height / 2);
 		Ui.Click("Close");
+		// The credits' button lies there too.
+		gui.showMessageAnimated("credits", delegate() {});
+		EngineHost.Step();
+		Ui.Click("Close");
 		EngineHost.Run(3f);
-		Assert.Null(gm.getGUIManager().Messages.getActiveMessage());
+		Assert.Null(gui.Messages.getActiveMessage());
+		Assert.Null(gui.AnimatedMessages.getActiveMessage());
 		Assert.False(GameState.getInstance().containsItem("itemGear"));
 	}
 
