@@ -47,7 +47,7 @@ public class InputController : MonoBehaviour {
 			_worldPress = free && (credits == null || credits.getActiveMessage() == null || !credits.theRect().Contains(new Vector2(mouse.x, Screen.height - mouse.y)));
 		}
 		// The drag takes the sprite named after the object; a stacked item is picked up by a click.
-		if (_pressed != null && !_itemDragged && isInventoryItem(_pressed) && hasSprite(_pressed.name) && Vector3.Distance(mouse, _pressedAt) > DRAG_DISTANCE) {
+		if (_pressed != null && !_itemDragged && Vector3.Distance(mouse, _pressedAt) > DRAG_DISTANCE && isInventoryItem(_pressed) && hasSprite(_pressed.name)) {
 			_gui.startMoveItemDrag(_pressed);
 			_itemDragged = true;
 		}
