@@ -111,7 +111,7 @@ public class InputTests
 	public void InventoryPanelUsesAMapItemAndScrolls()
 	{
 		GameManager gm = Fresh.NewGame(1);
-		GameState.getInstance().addInventoryItem(Resources.Load<Sprite>("_Sprites/itemPapers"), null);
+		StoryTests.Give("itemPapers");
 		Assert.Null(Ui.Find("map_btn"));
 		// Over the inventory button the panel opens.
 		EngineHost.MouseMove(40, Screen.height - 40);
@@ -124,7 +124,7 @@ public class InputTests
 
 		// Past four items the panel's lower arrow scrolls the list; it lies clear of the menu button.
 		foreach (string item in new[] { "itemGear", "itemBroom", "itemCandle", "itemLom" })
-			GameState.getInstance().addInventoryItem(Resources.Load<Sprite>("_Sprites/" + item), null);
+			StoryTests.Give(item);
 		EngineHost.Step();
 		Assert.Null(Ui.Find("itemLom"));
 		Rect panel = Ui.Find("inventory_a").rect;

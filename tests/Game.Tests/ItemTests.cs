@@ -42,7 +42,7 @@ public class ItemTests
 		EngineHost.RegisterScene(MainConsts.SCENE_GRANDPA_HOUSE_S, SecretDoor);
 		EngineHost.LoadScene(MainConsts.SCENE_GRANDPA_HOUSE_S);
 		EngineHost.Run(0.5f);
-		GameState.getInstance().addInventoryItem(Resources.Load<Sprite>("_Sprites/itemGear"), null);
+		StoryTests.Give("itemGear");
 		StoryTests.Drag("itemGear", GameObject.Find("wall"));
 		Assert.NotNull(GameObject.Find("secretDoor"));
 		Ui.Click("menu_btn");

@@ -47,7 +47,7 @@ public class StoryTests
 		return cat;
 	}
 
-	static void Give(string item) { GameState.getInstance().addInventoryItem(Resources.Load<Sprite>("_Sprites/" + item), null); }
+	internal static void Give(string item) { GameState.getInstance().addInventoryItem(Resources.Load<Sprite>("_Sprites/" + item), null); }
 
 	/// <summary>Drags an inventory item onto a world point, through the inventory panel.</summary>
 	internal static void Drag(string item, GameObject onto)
