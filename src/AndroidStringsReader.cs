@@ -53,8 +53,8 @@ public class AndroidStringsReader {
 						MainConsts.DebugLog("already in table: " + keyValue + " in file: " + fileName);
 					}
 
-					dataTable.Add(keyValue, stringValue);
-					nextTable.Add(keyValue, nextKeyValue);
+					dataTable[keyValue] = stringValue;
+					nextTable[keyValue] = nextKeyValue;
 				}
 			}
 		}else {

@@ -87,6 +87,7 @@ public class AnimatedMessage : MessageSystem
         _msgRect.height = size.y;
         // New text starts just below the visible clip area and scrolls up into view.
         _msgRect.y = _clipRect.height;
+        _acachedMouseButtonDown = false;
         base.showMessage(aTxt, onClick, btnID);
     }
 }

@@ -21,16 +21,18 @@ public class CameraController : MonoBehaviour {
 		transform.rotation = Quaternion.Slerp(transform.rotation, _rotationTarget, Time.deltaTime*3);
 		camera.fieldOfView = Mathf.Lerp(camera.fieldOfView, _fieldOfViewTarget, Time.deltaTime*3);
 		transform.position = Vector3.Lerp(transform.position, _positionTarget, Time.deltaTime*3);
-		if (cameraMoved!=null && Vector3.Distance(transform.position, _positionTarget)<_moveDistance) {
-			cameraMoved();
+		if (cameraMoved!=null && Vector3.Distance(transform.position, _positionTarget)<=_moveDistance) {
+			CameraMovedEventHandler moved = cameraMoved;
 			cameraMoved = null;
+			moved();
 		}
 	}
 		
 	public void recallDelegate() {
 		if (cameraMoved!=null) {
-			cameraMoved();
+			CameraMovedEventHandler moved = cameraMoved;
 			cameraMoved = null;
+			moved();
 		}
 	}
 	public void controlCamera(Transform moveTo, float newFOV, bool slowRotate, CameraMovedEventHandler cameraMovedDel = null) {

@@ -223,6 +223,10 @@ public class Diary
 	
 	public bool HasTextWithTitle(string titleID, string Kind)
 	{
+		// Before init the entries are those of the saved game.
+		if(!_firstInit)
+			return GameState.getInstance().getSpecialTexts(Kind == "obj" || Kind == "info" ? Kind : "note").ContainsKey(titleID);
+
 		if(Kind == "obj")
 			return _Objectives.ContainsKey(titleID);
 

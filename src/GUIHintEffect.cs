@@ -96,6 +96,7 @@ public class GUIHintEffect : MonoBehaviour
         StopCoroutine("controlStayTime");
         state = aState;
         additionalState = false;
+        stayTime = false;
 	}
 
 	private void initScreenGearPos(float aX, float aY)

@@ -469,6 +469,7 @@ public class GameState {
 		SaveManager.deleteAll();
 		SaveManager.setStringKey("location", _location);
 		_inventoryItems.Clear();
+		_inventoryMultiCount.Clear();
 		_openLocations.Clear();
 		_inventoryIterator = 0;
 	}

@@ -66,6 +66,22 @@ public class GameSceneTests
 	}
 
 	[Fact]
+	public void HintMarkerStoppedWhileItPausesMovesToTheNextHint()
+	{
+		GUIManager gui = Fresh.NewGame(1).getGUIManager();
+		Rect button = Ui.Find("hint_btn").rect;
+		// The first target is where the marker starts: it is there at once and pauses before the second.
+		gui.hintToScreenPoint(button.x + button.width / 2, button.y);
+		gui.additionalHintToScreenPoint(100, 100);
+		EngineHost.Step();
+		gui.removeCurrentHint();
+		gui.hintToScreenPoint(500, 300);
+		EngineHost.Run(1f);
+		Rect marker = EngineHost.draws.FindLast(d => d.text.StartsWith("hintGear")).rect;
+		Assert.InRange(marker.x + marker.width / 2, 500, 600);
+	}
+
+	[Fact]
 	public void DiaryEntryIsShownUnderItsTabAndSaved()
 	{
 		GameManager gm = Fresh.NewGame(1);
@@ -85,6 +101,9 @@ public class GameSceneTests
 		Fresh.Restart();
 		GameState.getInstance().LoadGame();
 		Assert.Equal("txt_note_cnt_1", GameState.getInstance().getSpecialTexts("note")["txt_note_title_1"]);
+		// Asked before the diary is shown again, it answers from the saved game.
+		Assert.True(Diary.getInstance().HasTextWithTitle("txt_note_title_1", "note"));
+		Assert.False(Diary.getInstance().HasTextWithTitle("txt_note_title_1", "obj"));
 	}
 
 	[Fact]

@@ -16,6 +16,35 @@ public class LocalisationTests
 		Assert.Null(AndroidStringsReader.GetNext("menu_new"));
 	}
 
+	/// <summary>Strings in Data/ name menu_new in both files: the scene file's comes last and stands.</summary>
+	[Fact]
+	public void StringNamedAgainInTheSceneFileTakesThePlaceOfTheFirst()
+	{
+		Fresh.Engine();
+		string shipped = Resources.root;
+		try
+		{
+			Resources.root = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Data");
+			Unload();
+			AndroidStringsReader.LoadLocalization("system");
+			Assert.Equal("New game, again", AndroidStringsReader.GetString("menu_new"));
+			Assert.Equal("s1", AndroidStringsReader.GetNext("menu_new"));
+			Assert.Equal("Next", AndroidStringsReader.GetString("s1"));
+		}
+		finally
+		{
+			Resources.root = shipped;
+			Unload();
+			AndroidStringsReader.LoadLocalization("system");
+		}
+	}
+
+	static void Unload()
+	{
+		foreach (string file in new[] { "strings", "sceneER" })
+			Resources.UnloadAsset(Resources.Load("Localization/values/" + file));
+	}
+
 	[Fact]
 	public void UnknownIdIsAnErrorAndGivesNull()
 	{

@@ -23,6 +23,12 @@ public class SaveTests
 		Assert.True(gs.containsItem("itemGear"));
 		Assert.Equal(2, gs.getSpriteCount("itemHat_multi5"));
 		Assert.Equal(1, gs.getDifficultyLevel());
+
+		// Past the point of no return the inventory is empty; an item held before comes back as new.
+		gs.enterPONR();
+		gs.addInventoryItem(Sprite("itemGear"), null);
+		Assert.True(gs.containsItem("itemGear"));
+		Assert.Equal(1, gs.getSpriteCount("itemGear"));
 	}
 
 	[Fact]

@@ -43,6 +43,29 @@ public class SlipTests
 	}
 
 	[Fact]
+	public void SlowCameraMovesCallBackWhereTheCameraStandsAndWhenChained()
+	{
+		GameManager gm = Fresh.NewGame(1);
+		GameObject hall = Scenes.Location(gm.transform, "location01", 500);
+		// The object to follow stands where the camera is.
+		ItemInfo mirror = Fresh.Item("mirror", 0, 0);
+		mirror.transform.position = Camera.main.transform.position;
+		EngineHost.Step();
+		hall.GetComponent<LocationInfo>().onDeactivate();
+		gm.goToLocation(hall, true, mirror.gameObject);
+		EngineHost.Run(0.5f);
+		Assert.True(hall.GetComponent<LocationInfo>().isActivated());
+
+		// A move's callback that starts another move with a callback of its own.
+		CameraController cam = Camera.main.GetComponent<CameraController>();
+		bool done = false;
+		cam.controlCamera(GameObject.Find("location00").transform.Find("camera"), 60, true,
+			() => cam.controlCamera(hall.transform.Find("camera"), 60, true, () => done = true));
+		EngineHost.Run(5f);
+		Assert.True(done);
+	}
+
+	[Fact]
 	public void SwitchablePlaysTheClipAfterTheLastOneThenStartsOver()
 	{
 		GameManager gm = Fresh.NewGame(1);
