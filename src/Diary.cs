@@ -215,10 +215,8 @@ public class Diary
 		}
 		else if(Kind == "info")
 			_Info.Remove(titleID);
-
-		// Runs for every kind, so removing an objective or info entry also drops a note with the
-		// same title.
-		_Notes.Remove(titleID);
+		else
+			_Notes.Remove(titleID);
 	}
 	
 	public bool HasTextWithTitle(string titleID, string Kind)

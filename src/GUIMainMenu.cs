@@ -302,6 +302,7 @@ public class GUIMainMenu: MonoBehaviour
         }
 
         GUI.Label(VER_RECT, AndroidStringsReader.GetString("general_eula") + " " + MainConsts.VERSION_STR, whiteStyle);
+        GUI.Label(ANKIETA_RECT, AndroidStringsReader.GetString("general_anieta"), whiteStyle);
 
         if (_cachedMouseButtonUp)
         {

@@ -220,7 +220,7 @@ public class GameManager : MonoBehaviour {
 					resetZoomCamera();
 					storedOldLocInfo = _currentLocation.GetComponent<LocationInfo>();
 				}
-				else storedOldLocInfo = null;
+				else storedOldLocInfo = (_currentLocation != null) ? _currentLocation.GetComponent<LocationInfo>() : null;
 				
 				_currentLocation = locationObj;
 				LocationInfo isLI = (LocationInfo)_currentLocation.GetComponent(typeof(LocationInfo));
