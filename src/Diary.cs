@@ -22,6 +22,14 @@ public class Diary
 		
 		return theDiary;
 	}
+
+	/// <summary>
+	/// Drops the loaded entries when the saved ones are wiped, so a new game starts with an empty diary.
+	/// </summary>
+	public static void reset()
+	{
+		theDiary = null;
+	}
 	
 	private Dictionary<string, string> _Objectives;
 	private Dictionary<string, string> _Notes;

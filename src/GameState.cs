@@ -182,6 +182,7 @@ public class GameState {
 		SaveManager.setIntKey("objSaved", 0);
 		SaveManager.setIntKey("infoSaved", 0);
 		SaveManager.setIntKey("noteSaved", 0);
+		Diary.reset();
 	}
 	
 	ArrayList _openLocations;

@@ -107,6 +107,20 @@ public class GameSceneTests
 	}
 
 	[Fact]
+	public void NewGameFromTheMenuStartsWithAnEmptyDiary()
+	{
+		GameManager gm = Fresh.NewGame(1);
+		Diary.getInstance().addText("note", gm, "txt_note_title_1", "txt_note_cnt_1", true);
+		Ui.Click("menu_btn");
+		EngineHost.Run(1f);
+		Ui.Click("New game");
+		Ui.Click("<B>Medium</B>");
+		EngineHost.Run(1.5f);
+		Assert.Equal(MainConsts.SCENE_GRANDPA_HOUSE_S, Application.loadedLevelName);
+		Assert.False(Diary.getInstance().HasTextWithTitle("txt_note_title_1", "note"));
+	}
+
+	[Fact]
 	public void MiniMapMarksPlacesAndAClickOnOneJumpsThere()
 	{
 		Fresh.NewGame(1);
