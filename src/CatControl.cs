@@ -67,7 +67,7 @@ public class CatControl : MonoBehaviour {
 					_movementFinishEvent = null;
 				}
 			}
-		} else {
+		} else if (_action != CatAction.idlesit) {
 			if (_movementFinishEvent!=null) {
 				_movementFinishEvent();
 				_movementFinishEvent = null;

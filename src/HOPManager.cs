@@ -57,11 +57,10 @@ public class HOPManager : miniGameManager {
 		foreach(HOPItem hi in hopItem) {
 			// Only items up to four levels below this object are collected; more deeply nested
 			// items are never part of the game.
-			if(hi.transform.parent == gameObject.transform || 
-				hi.transform.parent.parent == gameObject.transform || 
-				hi.transform.parent.parent.parent == gameObject.transform || 
-				hi.transform.parent.parent.parent.parent == gameObject.transform
-				) {
+			Transform above = hi.transform.parent;
+			for(int level = 1; level < 4 && above != null && above != gameObject.transform; level++)
+				above = above.parent;
+			if(above == gameObject.transform) {
 				_hopChildren.Add(hi);
 				// itemsCount starts as the number of collected items and drops by one for each
 				// touch counted in eventFired.
@@ -89,6 +88,7 @@ public class HOPManager : miniGameManager {
 		hopstyle = gameObject.transform.root.GetComponent<GUIManager>().getHOPGUIStyle();
 		hopInnerStyle.font = hopstyle.font;
 		hopInnerStyle.fontSize = hopstyle.fontSize;
+		hopInnerStyle.richText = hopstyle.richText;
 		hopRect = gameObject.transform.root.GetComponent<GUIManager>().getHOPRect();
 		
 		if(!imageHOP) {

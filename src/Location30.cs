@@ -131,7 +131,7 @@ else if(eventObject.name != "areaPicture") {
             if(pictureClicks != "") {
                 this.gameObject.transform.root.GetComponent<GUIManager>().setActiveSpeech(AndroidStringsReader.GetString("s30_picture_wrong"));
                 resetPictureHints(gameManager);
-                UnityEngine.GameObject.Find("hiddenWall").GetComponent<ItemInfo>().eventBehaviour = pictureClicks;
+                UnityEngine.GameObject.Find("hiddenWall").GetComponent<ItemInfo>().eventBehaviour = "";
                 UnityEngine.GameObject.Find("hiddenWall").GetComponent<ItemInfo>().Serialize();
             }
             pictureClicks = "";

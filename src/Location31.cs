@@ -68,9 +68,9 @@ public class Location31 : LocationInfo {
             UnityEngine.GameObject.Find("31gotoLocation30").GetComponent<ItemInfo>().setColliderActive(true);
             UnityEngine.GameObject.Find("31gotoLocation30Disabled").GetComponent<ItemInfo>().setColliderActive(false);
         }
-        // Every sphere or staff given raises lightCounter by one. The check runs before the
-        // increment, so the third item (counter 2 becomes 3) opens the path to location 34.
-        if(item.name == "itemSphere1" || item.name == "itemSphere2" || item.name == "itemStaffOfLight") {
+        // Every sphere or staff given to the druid raises lightCounter by one. The check runs before
+        // the increment, so the third item (counter 2 becomes 3) opens the path to location 34.
+        if((item.name == "itemSphere1" || item.name == "itemSphere2" || item.name == "itemStaffOfLight") && draggedOnto.name == "Female Druid31") {
             ItemInfo lightCounter = UnityEngine.GameObject.Find("lightCounter").GetComponent<ItemInfo>();
             if(Int32.Parse(lightCounter.eventBehaviour) >= 2) {
                 // The callback druidLight2 shows the same string again after the first line

@@ -34,6 +34,7 @@ public class SafeMiniGame : miniGameManager {
 	public override void startGame(GameManager newgm) {
 		base.startGame(newgm);
 
+		resetHandleAndKnob();
 		handlePos = 0;
 		dialPos = 0;
 		restartGame();

@@ -66,6 +66,8 @@ public class SteamObject: MonoBehaviour {
 		if(cycleFlag){
 			throw new UnityException ("Pipes are in cycle!");
 		}
+		// Set before the outputs are pushed, so re-entering this node during its own pass throws.
+		cycleFlag = true;
 			
 		steamFloat = steamFloated;
 		
@@ -99,10 +101,6 @@ public class SteamObject: MonoBehaviour {
 				}
 			}
 		}
-		
-		// Set after all outputs have been pushed, so re-entering this node during its own pass
-		// throws.
-		cycleFlag = true;
 	}
 	
 	public void toggleValve(){

@@ -19,6 +19,8 @@ public class MiniGameTests
 			found[i].AddComponent<HOPItem>().strIDName = found[i].name == "cup" ? "itemCandle" : "itemGear";
 			found[i].GetComponent<HOPItem>().index = i;
 		}
+		// An item of another game, in the start location, is not this game's.
+		Fresh.Item("otherGamesItem", 0, 0).gameObject.AddComponent<HOPItem>();
 		MiniGame.Start<HOPManager>(loc);
 		Assert.NotNull(Ui.Find("candle"));
 		MiniGame.Click(found[0]);
@@ -194,24 +196,27 @@ public class MiniGameTests
 		MiniGame.Won();
 	}
 
+	/// <summary>A pipe of the steam game, a valve or a plain one with its steam; its one output leads out until set.</summary>
+	static SteamObject Pipe(GameObject loc, string name, float x, bool valve)
+	{
+		SteamObject so = MiniGame.Piece(loc, name, x, 0).AddComponent<SteamObject>();
+		so.parent = loc.GetComponent<steam3DManager>();
+		so.valve = valve;
+		so.inputs = new GameObject[0];
+		so.outputs = new GameObject[1];
+		GameObject part = new GameObject(valve ? "diodeGroup" : "GameSteamSmall");
+		part.transform.parent = so.transform;
+		if (valve) { new GameObject("greenDiode").transform.parent = part.transform; new GameObject("redDiode").transform.parent = part.transform; }
+		else part.AddComponent<ParticleSystem>();
+		return so;
+	}
+
 	[Fact]
 	public void SteamReachesOnlyTheRightOutletOrTheGameStartsAgain()
 	{
 		GameObject loc = MiniGame.Build();
-		steam3DManager steam = loc.AddComponent<steam3DManager>();
-		Func<string, float, bool, SteamObject> pipe = (name, x, valve) =>
-		{
-			SteamObject so = MiniGame.Piece(loc, name, x, 0).AddComponent<SteamObject>();
-			so.parent = steam;
-			so.valve = valve;
-			so.inputs = new GameObject[0];
-			so.outputs = new GameObject[1];
-			GameObject part = new GameObject(valve ? "diodeGroup" : "GameSteamSmall");
-			part.transform.parent = so.transform;
-			if (valve) { new GameObject("greenDiode").transform.parent = part.transform; new GameObject("redDiode").transform.parent = part.transform; }
-			else part.AddComponent<ParticleSystem>();
-			return so;
-		};
+		loc.AddComponent<steam3DManager>();
+		Func<string, float, bool, SteamObject> pipe = (name, x, valve) => Pipe(loc, name, x, valve);
 		SteamObject input = pipe("input", -200, false), valveA = pipe("valveA", -100, true), valveB = pipe("valveB", 100, true);
 		SteamObject wrong = pipe("wrong", -100, false), right = pipe("right", 100, false);
 		wrong.transform.position = right.transform.position = new Vector3(1000, 200, 0);
@@ -230,6 +235,20 @@ public class MiniGameTests
 		MiniGame.NotWon();
 		MiniGame.Click(valveA.gameObject);
 		MiniGame.Won();
+	}
+
+	[Fact]
+	public void SteamPipesInALoopAreReportedNotFollowedForever()
+	{
+		GameObject loc = MiniGame.Build();
+		loc.AddComponent<steam3DManager>();
+		SteamObject input = Pipe(loc, "input", -200, false), a = Pipe(loc, "a", 0, false), b = Pipe(loc, "b", 200, false);
+		input.inputs = new GameObject[1];
+		input.outputs = new[] { a.gameObject };
+		a.outputs = new[] { b.gameObject };
+		b.outputs = new[] { a.gameObject };
+		MiniGame.Start<steam3DManager>(loc);
+		Assert.Contains(EngineHost.errors, e => e.Contains("Pipes are in cycle!"));
 	}
 
 	[Fact]
@@ -293,6 +312,13 @@ public class MiniGameTests
 		safe.EnterButton = MiniGame.Piece(loc, "enter", 0, -150);
 		safe.EnterButton.AddComponent<Animation>().AddClip("push", 0.1f);
 		MiniGame.Start<SafeMiniGame>(loc);
+		// Left with the handle and the dial turned, the safe is set back when entered again.
+		foreach (GameObject go in new[] { safe.RButton, safe.DialKnob })
+			MiniGame.Click(go);
+		MiniGame.gm.goToLocation(GameObject.Find("location00"));
+		MiniGame.gm.goToLocation(loc);
+		Assert.Equal(0f, safe.Handle.transform.rotation.z, 3);
+		Assert.Equal(0f, safe.DialKnob.transform.rotation.z, 3);
 		foreach (GameObject go in new[] { safe.RButton, safe.EnterButton })
 			MiniGame.Click(go);
 		EngineHost.Step();

@@ -76,6 +76,15 @@ public class StoryTests
 		GameObject mouse = Fresh.Item("mouse", 1, 0).gameObject;
 		EngineHost.Step();
 		bool caught = false, arrived = false;
+		// A sitting cat stands up before it walks: the call back waits for the walk's end.
+		cat.setAction(CatAction.idlesit);
+		EngineHost.Run(1.2f);
+		cat.gotoPoint(new Vector3(-0.5f, 0, 0), false, () => arrived = true);
+		EngineHost.Step();
+		Assert.False(arrived);
+		EngineHost.Run(2.5f);
+		Assert.True(arrived);
+		arrived = false;
 		cat.Follow(mouse, () => caught = true, false);
 		EngineHost.Run(2f);
 		Assert.True(caught);
@@ -178,6 +187,52 @@ public class StoryTests
 		Ui.Click("Close");
 		EngineHost.Run(1.5f);
 		Assert.Equal(MainConsts.SCENE_MAIN_MENU_S, Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void PictureCornersInOrderOpenTheWallAfterAWrongTryAndAVisitElsewhere()
+	{
+		GameObject room = Chapter<Location30>("location30", "Candle_Holder2_2arms_LIT", "Fire30", "Female Druid30", "Sphere30", "Sphere30Light",
+			"CameraMirror", "firesOff", "druidSelector", "finalControl", "hiddenWall", "areaPicture",
+			"LeftDownCornerPic", "LeftUpCornerPic", "RightDownCornerPic", "RightUpCornerPic");
+		Add<Camera>("CameraMirror").enabled = false;
+		Add<Light>("Sphere30Light");
+		Add<AudioSource>("hiddenWall");
+		string[] corners = { "LeftDownCornerPic", "LeftUpCornerPic", "RightDownCornerPic", "RightUpCornerPic" };
+		for (int i = 0; i < 4; i++)
+			GameObject.Find(corners[i]).GetComponent<ItemInfo>().eventBehaviour = "" + (i + 1);
+		EngineHost.Run(0.5f);
+		// A corner, then something else: the try is over.
+		Ui.ClickWorld(GameObject.Find("LeftUpCornerPic").transform.position);
+		Ui.ClickWorld(GameObject.Find("druidSelector").transform.position);
+		Assert.Equal(AndroidStringsReader.GetString("s30_picture_wrong"), Speech());
+		EngineHost.Run(MainConsts.SPEECH_TIME + 0.1f);
+		gm.goToLocation(GameObject.Find("plain"));
+		gm.goToLocation(room);
+		foreach (char c in "23124")
+			Ui.ClickWorld(GameObject.Find(corners[c - '1']).transform.position);
+		Assert.False(GameObject.Find("hiddenWall").renderer.enabled);
+	}
+
+	[Fact]
+	public void LightCountsOnlyWhenGivenToTheDruid()
+	{
+		Chapter<Location31>("location31", "lightCounter", "firesOff", "druidSelector", "finalControl", "Female Druid31", "areaGardenUp",
+			"32gotoLocation34", "32gotoLocation34Disabled");
+		ItemInfo counter = GameObject.Find("lightCounter").GetComponent<ItemInfo>();
+		counter.eventBehaviour = "0";
+		GameObject.Find("druidSelector").GetComponent<ItemInfo>().eventBehaviour = "31";
+		Target("Female Druid31", "itemSphere1", "itemSphere2", "itemStaffOfLight");
+		// Another target of the room that takes a sphere.
+		Target("areaGardenUp", "itemSphere2");
+		EngineHost.Run(0.5f);
+		Give("itemSphere2");
+		Drag("itemSphere2", GameObject.Find("areaGardenUp"));
+		Assert.Equal("0", counter.eventBehaviour);
+		Give("itemSphere2");
+		Drag("itemSphere2", GameObject.Find("Female Druid31"));
+		Assert.False(GameState.getInstance().containsItem("itemSphere2"));
+		Assert.Equal("1", counter.eventBehaviour);
 	}
 
 	static string[] BASEMENT = { "Padlock", "switchBoxWindowL", "switchBoxWindowR", "switchesGameEvent", "unpluggedEvent", "finallyPluggedEvent",
