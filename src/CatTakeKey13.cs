@@ -28,8 +28,7 @@ public class CatTakeKey13 : Cutscene {
 		GameObject.Find("yellowSpiderKillerPS").particleSystem.Play();
 		GameObject.Find("spiderAnim").transform.Rotate(180f, 0f, 0f, Space.Self);
 		Vector3 pos = GameObject.Find("spiderAnim").transform.position;
-		// Set acts on a copy of the position struct, so the object does not move.
-		GameObject.Find("spiderAnim").transform.position.Set(pos.x, pos.y + 11.1f, pos.z);
+		GameObject.Find("spiderAnim").transform.position = new Vector3(pos.x, pos.y + 11.1f, pos.z);
 		GameObject.Find("spiderPrefabFloor").animation.Stop();
 		GameObject.Find("spiderPrefabFloor").SetActive(false);
 		GameObject.Find("switchBoxKeyFake").GetComponent<ItemInfo>().eventBehaviour = "off";

@@ -72,11 +72,10 @@ public class Location13 : LocationInfo {
 	
 	public override void animationEndEvent(GameManager gameManager, GameObject eventObject){
 		base.animationEndEvent(gameManager, eventObject);
-		// Stage 2 is registered even when the repellent was used; catSpiderStage2 then only
-		// unregisters it and shows no speech.
+		// Stage 2 is registered only for the speech that calls catSpiderStage2, which unregisters it.
 		if(eventObject.name.Equals("spiderAnim")){
-			registerDelegate(gameManager, "13catSpiderStage2");
 			if(!repellentUse){
+				registerDelegate(gameManager, "13catSpiderStage2");
 				transform.root.GetComponent<GUIManager>().setActiveSpeech(AndroidStringsReader.GetString("s13_catandspider2"), catSpiderStage2);
 			}
 			GameObject.Find("spiderAnim").animation.Stop();
@@ -168,8 +167,8 @@ public class Location13 : LocationInfo {
 	}
 	
 	/// <summary>
-	/// Each activation makes a new spider from the template under spiderPosition; onDeactivate only
-	/// hides the old one, so hidden copies build up over repeated visits.
+	/// Each activation makes a new spider from the template under spiderPosition; onDeactivate
+	/// destroys it.
 	/// </summary>
 	public override void onActivate (bool locChanged){
 		base.onActivate(locChanged);
@@ -217,13 +216,12 @@ public class Location13 : LocationInfo {
 	}
 	
 	/// <summary>
-	/// The spider is only hidden, not destroyed, and the red bulb stops blinking while the room is
-	/// away.
+	/// The spider is destroyed, and the red bulb stops blinking while the room is away.
 	/// </summary>
 	public override void onDeactivate(){
 		// destroy spider
 		if(spider != null){
-			spider.SetActive(false);
+			Destroy(spider);
 		}
 		GameObject.Find("redBlinkingBulb").GetComponent<BlinkingLight>().blinkingOn = false;
 	}

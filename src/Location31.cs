@@ -73,8 +73,7 @@ public class Location31 : LocationInfo {
         if((item.name == "itemSphere1" || item.name == "itemSphere2" || item.name == "itemStaffOfLight") && draggedOnto.name == "Female Druid31") {
             ItemInfo lightCounter = UnityEngine.GameObject.Find("lightCounter").GetComponent<ItemInfo>();
             if(Int32.Parse(lightCounter.eventBehaviour) >= 2) {
-                // The callback druidLight2 shows the same string again after the first line
-                // closes.
+                // The callback druidLight2 shows the second line after the first one closes.
                 this.gameObject.transform.root.GetComponent<GUIManager>().setActiveSpeech(AndroidStringsReader.GetString("s30_druidlightcollected1"), this.druidLight2);
                 UnityEngine.GameObject.Find("32gotoLocation34").GetComponent<ItemInfo>().setColliderActive(true);
                 UnityEngine.GameObject.Find("32gotoLocation34Disabled").GetComponent<ItemInfo>().setColliderActive(false);
@@ -94,7 +93,7 @@ public class Location31 : LocationInfo {
     }
 
     private void druidLight2() {
-        this.gameObject.transform.root.GetComponent<GUIManager>().setActiveSpeech(AndroidStringsReader.GetString("s30_druidlightcollected1"));
+        this.gameObject.transform.root.GetComponent<GUIManager>().setActiveSpeech(AndroidStringsReader.GetString("s30_druidlightcollected2"));
     }
 
     public override void onActivate(bool locChanged) {

@@ -140,7 +140,7 @@ public class Scene03Start : Cutscene {
 			
 			transform.root.GetComponent<GUIManager>().setActiveSpeech(AndroidStringsReader.GetString("cs03_hands6"),new SpeechSystem.SpeechFinished(this.phase11));
 			// speech animation
-			druidStart.GetComponent<Animator>().Play("NPCTalking");
+			druidScene30.GetComponent<Animator>().Play("NPCTalking");
 		}
 	}
 	

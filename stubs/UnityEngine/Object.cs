@@ -54,6 +54,14 @@ namespace UnityEngine
 			copy.transform.rotation = rotation;
 			return copy;
 		}
+
+		/// <summary>Destroys a game object with its children, at once.</summary>
+		public static void Destroy(Object obj)
+		{
+			GameObject go = (GameObject)obj;
+			go.transform.parent = null;
+			EngineHost.destroyTree(go);
+		}
 	}
 
 	public sealed class GameObject : Object
