@@ -216,9 +216,8 @@ public class MiniGameTests
 	{
 		GameObject loc = MiniGame.Build();
 		loc.AddComponent<steam3DManager>();
-		Func<string, float, bool, SteamObject> pipe = (name, x, valve) => Pipe(loc, name, x, valve);
-		SteamObject input = pipe("input", -200, false), valveA = pipe("valveA", -100, true), valveB = pipe("valveB", 100, true);
-		SteamObject wrong = pipe("wrong", -100, false), right = pipe("right", 100, false);
+		SteamObject input = Pipe(loc, "input", -200, false), valveA = Pipe(loc, "valveA", -100, true), valveB = Pipe(loc, "valveB", 100, true);
+		SteamObject wrong = Pipe(loc, "wrong", -100, false), right = Pipe(loc, "right", 100, false);
 		wrong.transform.position = right.transform.position = new Vector3(1000, 200, 0);
 		input.inputs = new GameObject[1];
 		input.outputs = new[] { valveA.gameObject, valveB.gameObject };
