@@ -197,18 +197,18 @@ public class FotoSwitchGameManager : miniGameManager
             }
 
             // Win only when every tile is back at its original column and row.
-            bool tmiss = true;
+            bool solved = true;
 
-            for (int i = 0; i < _slices.Length && tmiss; i++)
+            for (int i = 0; i < _slices.Length && solved; i++)
             {
                 if ((_slices[i].currentX != _slices[i].originalX) ||
                     (_slices[i].currentY != _slices[i].originalY))
                 {
-                    tmiss = false;
+                    solved = false;
                 }
             }
 
-            if (tmiss)
+            if (solved)
             {
                 this.endGame(true);
             }
@@ -222,19 +222,19 @@ public class FotoSwitchGameManager : miniGameManager
 
         //calculate image size
 
-        float rasio = (float)theFoto.width / (float)theFoto.height;
+        float ratio = (float)theFoto.width / (float)theFoto.height;
 
         // Fits the photo to 90% of the shorter screen side while keeping its aspect ratio; the two
         // checks below scale it down again if the other side would overflow.
         if (Screen.width < Screen.height)
         {
             rW = (int)(Screen.width * 0.9);
-            rH = (int)(rW / rasio);
+            rH = (int)(rW / ratio);
         }
         else
         {
             rH = (int)(Screen.height * 0.9);
-            rW = (int)(rH * rasio);
+            rW = (int)(rH * ratio);
         }
 
         if (rW > Screen.width)
@@ -356,7 +356,7 @@ public class GearsColorsManager : miniGameManager
     {
         if (_active)
         {
-            bool tmiss = true;
+            bool solved = true;
 
             for (int i = 1; i < gears.Length; i++)
             {
@@ -364,11 +364,11 @@ public class GearsColorsManager : miniGameManager
                 // suffix, so only the first three characters are compared.
                 if (gears[0].renderer.material.name.Substring(0, 3) != gears[i].renderer.material.name.Substring(0, 3))
                 {
-                    tmiss = false;
+                    solved = false;
                 }
             }
 
-            if (tmiss)
+            if (solved)
             {
                 this.endGame(true);
             }

@@ -40,7 +40,7 @@ public class Diary
 	private bool _firstInit;
 
     private string _currentKind;
-    private string _currentLeft;
+    private string _currentContent;
     
 	//drawData
 	private Rect BACK_RECT;
@@ -94,8 +94,8 @@ public class Diary
 			count++;
 		}
 		
-		if(_currentLeft != string.Empty)
-			GUI.Label(RIGHT_CONTENT_RECT, AndroidStringsReader.GetString(_currentLeft), _ContentStyle);
+		if(_currentContent != string.Empty)
+			GUI.Label(RIGHT_CONTENT_RECT, AndroidStringsReader.GetString(_currentContent), _ContentStyle);
 		
 		//userInput
 		if(Input.GetMouseButtonDown(0))
@@ -107,7 +107,7 @@ public class Diary
 			{
 				if(LEFT_LINES[count].Contains(mousePos))
 				{
-					_currentLeft = selectTheDict()[titleID];
+					_currentContent = selectTheDict()[titleID];
 				}
 				count++;
 			}
@@ -124,7 +124,7 @@ public class Diary
 				_currentKind = "info";
 
             if (oldKind != _currentKind)
-                _currentLeft = string.Empty;
+                _currentContent = string.Empty;
 		}
 	}
 
@@ -259,7 +259,7 @@ public class Diary
 		_Textures.Add("info", gm.gameObject.transform.root.GetComponent<GUIManager>().rsHolder.FindTexture("diary3"));
 
         _currentKind = "obj";
-        _currentLeft = string.Empty;
+        _currentContent = string.Empty;
 		initRects(gm);
 		_firstInit = true;
 	}

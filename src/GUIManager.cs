@@ -419,18 +419,18 @@ public class GUIManager : MonoBehaviour{
             Diary.getInstance().showDiary(_gameManager);
         }
 
-        string downloInfo = string.Empty;
+        string downloadInfo = string.Empty;
         if (LoadingManager.getInstance().getLastDownloadRequest() != string.Empty)
         {
-            downloInfo = LoadingManager.getInstance().getDownloadProgressMessage();
+            downloadInfo = LoadingManager.getInstance().getDownloadProgressMessage();
         }
         if (LoadingManager.getInstance().getLastLoadRequest() != string.Empty)
         {
-            downloInfo = AndroidStringsReader.GetString("btn_loadinglevel");
+            downloadInfo = AndroidStringsReader.GetString("btn_loadinglevel");
         }
-        if (downloInfo != string.Empty && Speech.getActiveSpeechBottom()!=downloInfo)
+        if (downloadInfo != string.Empty && Speech.getActiveSpeechBottom()!=downloadInfo)
         {
-            setActiveSpeech(downloInfo, null, Color.blue, FontStyle.Normal, false);
+            setActiveSpeech(downloadInfo, null, Color.blue, FontStyle.Normal, false);
         }
         // Mouse edges are cleared after the first OnGUI pass so that the repeated OnGUI calls
         // within one frame (layout, repaint, input events) see a press or release only once.
@@ -497,9 +497,9 @@ public class GUIManager : MonoBehaviour{
                 //custom fot dragging sprite (it has not normal path where inv sprites lie)
                 if (tItem == _selectedSprite && _selectedSpritePos.x != -1 && _selectedSpritePos.y != -1 && _dragging && !ItemsLogic.canbeUsedImmediately(tItem))
                 {
-                    Rect den = new Rect(_selectedSpritePos.x, _selectedSpritePos.y, tItem.texture.width, tItem.texture.height);
+                    Rect dragRect = new Rect(_selectedSpritePos.x, _selectedSpritePos.y, tItem.texture.width, tItem.texture.height);
 
-                    GUI.DrawTexture(den, tItem.texture);
+                    GUI.DrawTexture(dragRect, tItem.texture);
                 }
                 else
                 {
@@ -534,8 +534,8 @@ public class GUIManager : MonoBehaviour{
                             // needed; for example "key_multi3" with two pieces collected shows
                             // "2/3". Only one digit is read.
                             string multiplesStr = tItem.name.Substring(tItem.name.IndexOf("_multi") + 6, 1);
-                            string currentPiecesSTr = gs.getSpriteCount(tItem.name).ToString();
-                            GUI.Label(INV_INDX[y], currentPiecesSTr + "/" + multiplesStr);
+                            string currentPiecesStr = gs.getSpriteCount(tItem.name).ToString();
+                            GUI.Label(INV_INDX[y], currentPiecesStr + "/" + multiplesStr);
                         }
                     }
                 }
@@ -697,9 +697,9 @@ public class GUIManager : MonoBehaviour{
     {
         if (gs != null && gs.getDifficultyLevel() != (int)AndroidGameManager.DIFFICULTY_LEVEL.EASY)
         {
-            // Despite its name, hintValid is true when the next hint is not valid; it then blocks
-            // the paid and free hint paths and shows the "no hint" text on hover.
-            bool hintValid = !_gameManager.getHintsManager().isNextHintValid(_gameManager);
+            // With no valid next hint the paid and free hint paths are blocked and hovering shows
+            // the "no hint" text.
+            bool noValidHint = !_gameManager.getHintsManager().isNextHintValid(_gameManager);
             if (_hintState == 0)
             {
                 if (gs.isLoaded)
@@ -718,7 +718,7 @@ public class GUIManager : MonoBehaviour{
                     {
                         endMsg = _gameManager.getHintsManager().showHint();
                     }
-                    else if (!hintValid)
+                    else if (!noValidHint)
                     {
                         if (!MainConsts.FREE2PLAY)
                         {
@@ -780,7 +780,7 @@ public class GUIManager : MonoBehaviour{
             // checks as the click.
             if ((HINT_IND.Contains(_cachedMPCorrect)))
             {
-                if (hintValid)
+                if (noValidHint)
                 {
                     setActiveSpeech(AndroidStringsReader.GetString("general_noHint"), null, false);
                 }
@@ -1126,9 +1126,9 @@ public class GUIManager : MonoBehaviour{
             {
                 // The dragged sprite is drawn at its full texture size with its top left corner at
                 // the cursor.
-                Rect den = new Rect(_cachedMPCorrect.x, _cachedMPCorrect.y, _movingItemSprite.texture.width, _movingItemSprite.texture.height);
+                Rect dragRect = new Rect(_cachedMPCorrect.x, _cachedMPCorrect.y, _movingItemSprite.texture.width, _movingItemSprite.texture.height);
                 
-                GUI.DrawTexture(den, _movingItemSprite.texture);
+                GUI.DrawTexture(dragRect, _movingItemSprite.texture);
             }
         }
     }
@@ -1160,18 +1160,18 @@ public class GUIManager : MonoBehaviour{
     }
 
     //set hint stuff
-    public void hintToScreenPoint(float cX, float Cy)
+    public void hintToScreenPoint(float cX, float cY)
     {
         // The hint effect starts at the top centre of the hint button and moves to the given
         // screen point.
-        hintEffect.setGotoPoint(HINT_IND.x+HINT_IND.width/2.0f,HINT_IND.y,cX,Cy);
+        hintEffect.setGotoPoint(HINT_IND.x+HINT_IND.width/2.0f,HINT_IND.y,cX,cY);
         hintEffect.setState(true);
     }
 
     //for hints that does NOT currently use HINT button
-    public void additionalHintToScreenPoint(float cX, float Cy)
+    public void additionalHintToScreenPoint(float cX, float cY)
     {
-        hintEffect.setAdditionalGotoPoint(cX, Cy);
+        hintEffect.setAdditionalGotoPoint(cX, cY);
     }
 
     public void removeCurrentHint()

@@ -14,7 +14,7 @@ public class GameManager : MonoBehaviour {
 	bool _firstUpdate;
 	GameObject _currentLocation;
 	GUIManager _gui;
-	GameObject _aciveCutscene;
+	GameObject _activeCutscene;
 	GameObject _activeMiniGame;
 	HintsManager _hints;
 	CameraPosition _currentCamera;
@@ -36,7 +36,7 @@ public class GameManager : MonoBehaviour {
 		_gui = gameObject.GetComponent<GUIManager>();
 		_zoomedObject = null;
 		
-		_aciveCutscene = null;
+		_activeCutscene = null;
 		_activeMiniGame = null;
 		
 		_isZoomWithBorder = false;
@@ -106,7 +106,7 @@ public class GameManager : MonoBehaviour {
 		
 		// The hard-mode move timer is paused during cutscenes and while a mini game reports it is
 		// blocking the maximum time. A hint or a forced mini game skip resets it.
-		if(diff == 2 && _aciveCutscene == null) {
+		if(diff == 2 && _activeCutscene == null) {
 			if(_activeMiniGame == null || !_activeMiniGame.GetComponent<miniGameManager>().IsBlockingMaximumTime()) {
 				_timeToMoveDelay -= Time.deltaTime;
 				getGUIManager().setTimeToMove((int)_timeToMoveDelay);
@@ -177,11 +177,11 @@ public class GameManager : MonoBehaviour {
 		_gui.Speech.setPriority(false);
 		
 		string itemName = item.name;
-		ItemInfo iI = item.GetComponent<ItemInfo>();
+		ItemInfo itemInfo = item.GetComponent<ItemInfo>();
 		// Items that share a multiID use one inventory sprite, named after that ID instead of the
 		// object name.
-		if(iI.multiID != null && iI.multiID != "") {
-			itemName = iI.multiID;
+		if(itemInfo.multiID != null && itemInfo.multiID != "") {
+			itemName = itemInfo.multiID;
 		}
 		
 		Sprite itemSprite = Resources.Load<Sprite>("_Sprites/" + itemName);
@@ -189,12 +189,12 @@ public class GameManager : MonoBehaviour {
 		// item in the scene and out of the inventory.
 		if(itemSprite == null) throw new UnityException("No sprite: " + itemName);
 		
-		iI.setActive(false);
+		itemInfo.setActive(false);
 		
 		// The hint is keyed on the object name, not the multiID.
 		_hints.executeHint(getCurrentLocation().name, item.name, "");
 		
-		gs.addInventoryItem(itemSprite, iI.multiID);
+		gs.addInventoryItem(itemSprite, itemInfo.multiID);
 		
 		AudioSource music = gameObject.GetComponent<AudioSource>();
 		AudioClip clip = getGUIManager().rsHolder.FindAudio("bip_1");
@@ -211,7 +211,7 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	public void goToLocation(GameObject locationObj, bool slowRotate = false, GameObject moveCameraFollow = null) {
-		if(_aciveCutscene == null) {
+		if(_activeCutscene == null) {
 			// A move is ignored during a cutscene or while the current location is not yet
 			// activated. Revisiting the same location keeps the zoom and skips onDeactivate.
 			if(_currentLocation == null || _currentLocation.GetComponent<LocationInfo>().isActivated()) {
@@ -223,9 +223,9 @@ public class GameManager : MonoBehaviour {
 				else storedOldLocInfo = (_currentLocation != null) ? _currentLocation.GetComponent<LocationInfo>() : null;
 				
 				_currentLocation = locationObj;
-				LocationInfo isLI = (LocationInfo)_currentLocation.GetComponent(typeof(LocationInfo));
-				if(isLI != null) {
-					storedLocInfo = isLI;
+				LocationInfo locInfo = (LocationInfo)_currentLocation.GetComponent(typeof(LocationInfo));
+				if(locInfo != null) {
+					storedLocInfo = locInfo;
 					
 					storedLocInfo.initSubLocationCameras();
 				
@@ -236,7 +236,7 @@ public class GameManager : MonoBehaviour {
 					
 					_currentCamera = CameraPosition.main;			
 					
-					gs.setLocation(this, isLI.transform.name);
+					gs.setLocation(this, locInfo.transform.name);
 					gs.addOpenLocation(locationObj.name);
 					
 					// With no follow target the camera goes straight to the location view.
@@ -279,7 +279,7 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	public void gotoCameraZoom(Camera zCamera, GameObject zoomedObj, bool doSlowRotate, bool useAdditionalCamera) {
-		if(_aciveCutscene == null) {
+		if(_activeCutscene == null) {
 			unsetZoomedObject();
 			_zoomedObject = zoomedObj;
 			if(_zoomedObject != null && _zoomedObject.GetComponent<Collider>() != null && _zoomedObject.GetComponent<ItemInfo>() != null) {
@@ -351,13 +351,13 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	public GameObject getActiveCutscene() {
-		return _aciveCutscene;
+		return _activeCutscene;
 	}
 	
 	public void setActiveCutscene(GameObject cs) {
 		// Starting a new cutscene first undoes any bordered zoom. Clearing it with null does not.
-		if(_aciveCutscene != cs && cs != null) resetZoomCamera();
-		_aciveCutscene = cs;
+		if(_activeCutscene != cs && cs != null) resetZoomCamera();
+		_activeCutscene = cs;
 	}
 	
 	void resetZoomCamera() {

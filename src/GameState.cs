@@ -336,8 +336,8 @@ public class GameState {
 		if (SaveManager.containsKey ("__c1") && SaveManager.getStringKey ("__c1") != string.Empty) {
 			ArrayList vnames = getSuperVarsNames();
 			string superStr = SaveManager.getStringKey("__c1");
-			string superq = CryptHelper.DecryptFromBase64(superStr);
-			string[] fields = superq.Split(';');
+			string decrypted = CryptHelper.DecryptFromBase64(superStr);
+			string[] fields = decrypted.Split(';');
 			for (int i = 0; i < fields.Length; i++) {
 				string[] keyval = fields[i].Split('=');
 				if (keyval.Length == 2 &&  vnames.Contains(keyval[0]))

@@ -171,7 +171,7 @@ public class HintsManager
 	/// Marks at most one matching hint, starting from _currentHint. A targetName of "x" makes the
 	/// match use the hint's own name and location, not the caller's location and target.
 	/// </summary>
-	public void executeHint(string locName, string hin, string itemDragged)
+	public void executeHint(string locName, string target, string itemDragged)
 	{
 		bool done = false;
 		for(int i=_currentHint; i<_hints.Count && done == false; i++){
@@ -181,7 +181,7 @@ public class HintsManager
 				hint = ((HintItem)_hints[i]).name;
 				loc = ((HintItem)_hints[i]).targetLocation;
 			}
-			if(((HintItem)_hints[i]).executed == false && loc == ((HintItem)_hints[i]).targetLocation && hint == hin)
+			if(((HintItem)_hints[i]).executed == false && loc == ((HintItem)_hints[i]).targetLocation && hint == target)
 			{
 				// A hint without a drag attribute matches any item or none; otherwise the dragged
 				// item name must be equal.
@@ -225,19 +225,19 @@ public class HintsManager
 	/// </summary>
 	public ArrayList getPlacesWithAction()
 	{
-		ArrayList _ar = new ArrayList();
+		ArrayList places = new ArrayList();
 		for(int i=0; i<_hints.Count; i++)
 		{
 			HintItem hi = (HintItem)_hints[i];
 			if(hi.executed == false && hi.level <= _highestLevel+1)
 			{
-				if(_ar.Contains(hi.targetLocation) == false)
+				if(places.Contains(hi.targetLocation) == false)
 				{
-					_ar.Add(hi.targetLocation);
+					places.Add(hi.targetLocation);
 				}
 			}
 		}
-		return _ar;
+		return places;
 	}
 	
 	/// <summary>
@@ -248,7 +248,7 @@ public class HintsManager
 	{
 		if(_currentHint < _hints.Count)
 		{
-			int _old = _currentHint;
+			int oldHint = _currentHint;
 			if(((HintItem)_hints[_currentHint]).executed == true)
 			{
 				while(_currentHint < _hints.Count && ((HintItem)_hints[_currentHint]).executed == true)
@@ -259,7 +259,7 @@ public class HintsManager
 			
 			if(_currentHint < _hints.Count)
 			{
-				if(_old != _currentHint && ((HintItem)_hints[_currentHint]).tutorialID != null)
+				if(oldHint != _currentHint && ((HintItem)_hints[_currentHint]).tutorialID != null)
 				{
 					_tutorialReady = true;
 				}

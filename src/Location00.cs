@@ -43,7 +43,7 @@ public class Location00 : LocationInfo {
 			_squirrelFollowstarted=true;
 			// Starting flag is set first so the chase is triggered at most once per scene load.
 			_cat.Follow(_squirrel,gotSquirrel,false);
-			transform.root.GetComponent<GUIManager>().setActiveSpeech(AndroidStringsReader.GetString("s00_cat"), welcomMsg);
+			transform.root.GetComponent<GUIManager>().setActiveSpeech(AndroidStringsReader.GetString("s00_cat"), welcomeMsg);
 			delaySquirrelFollowCount=MainConsts.S00_SQUIRREL_FOLLOWING_TIME;
 		}
 		// The chase is cut off after S00_SQUIRREL_FOLLOWING_TIME even if the squirrel is never
@@ -91,7 +91,7 @@ public class Location00 : LocationInfo {
 		}
 	}
 	
-	void welcomMsg(){
+	void welcomeMsg(){
 		gameObject.transform.root.GetComponent<GUIManager>().setActiveSpeech(AndroidStringsReader.GetString("s00_tut1"), null);
 	}
 

@@ -57,9 +57,9 @@ public class Location30 : LocationInfo {
     }
 
     public override bool useItem(GameManager gameManager, Sprite item) {
-        bool repeatCollider = base.useItem(gameManager, item);
-        if(repeatCollider) {
-            return repeatCollider;
+        bool success = base.useItem(gameManager, item);
+        if(success) {
+            return success;
         }
         return false;
     }
@@ -151,7 +151,7 @@ else if(eventObject.name != "areaPicture") {
     /// ornament renderers are shown.
     /// </summary>
     public override bool dragItem(GameManager gameManager, Sprite item, GameObject draggedOnto) {
-        bool repeatCollider = base.dragItem(gameManager, item, draggedOnto);
+        bool success = base.dragItem(gameManager, item, draggedOnto);
         if(item.name == "itemHerb1" || item.name == "itemHerb2" || item.name == "itemHerb3" || item.name == "itemHerb4" || item.name == "itemHerb5") {
             if(draggedOnto.name == "Female Druid30") {
                 ItemInfo herbCounter = UnityEngine.GameObject.Find("herbCounter").GetComponent<ItemInfo>();
@@ -183,7 +183,7 @@ else if(eventObject.name != "areaPicture") {
                 UnityEngine.GameObject.Find("Sphere31Light").GetComponent<ItemInfo>().setLightActive(false);
                 UnityEngine.GameObject.Find("Flare02").GetComponent<ItemInfo>().setParticlesActive(false);
             }
-            return repeatCollider;
+            return success;
         }
         return false;
     }

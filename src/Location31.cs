@@ -20,9 +20,9 @@ public class Location31 : LocationInfo {
     }
 
     public override bool useItem(GameManager gameManager, Sprite item) {
-        bool repeatCollider = base.useItem(gameManager, item);
-        if(repeatCollider) {
-            return repeatCollider;
+        bool success = base.useItem(gameManager, item);
+        if(success) {
+            return success;
         }
         return false;
     }
@@ -61,7 +61,7 @@ public class Location31 : LocationInfo {
     }
 
     public override bool dragItem(GameManager gameManager, Sprite item, GameObject draggedOnto) {
-        bool repeatCollider = base.dragItem(gameManager, item, draggedOnto);
+        bool success = base.dragItem(gameManager, item, draggedOnto);
         if(item.name == "itemSphere1" && draggedOnto.name == "Female Druid31") {
             this.gameObject.transform.root.GetComponent<GUIManager>().setActiveSpeech(AndroidStringsReader.GetString("s31_alice_firstsphere"));
             magSphere30.GetComponent<ItemInfo>().setRendererAndColliderActive(true);
@@ -89,7 +89,7 @@ public class Location31 : LocationInfo {
             UnityEngine.GameObject.Find("Main Camera").GetComponent<AliceWhiskey31>().StartCutScene();
             return true;
         }
-        return repeatCollider;
+        return success;
     }
 
     private void druidLight2() {

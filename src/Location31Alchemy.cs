@@ -12,9 +12,9 @@ public class Location31Alchemy : LocationInfo {
     }
 
     public override bool useItem(GameManager gameManager, Sprite item) {
-        bool repeatCollider = base.useItem(gameManager, item);
-        if(repeatCollider) {
-            return repeatCollider;
+        bool success = base.useItem(gameManager, item);
+        if(success) {
+            return success;
         }
         return false;
     }
@@ -29,8 +29,8 @@ public class Location31Alchemy : LocationInfo {
     }
 
     public override bool dragItem(GameManager gameManager, Sprite item, GameObject draggedOnto) {
-        bool repeatCollider = base.dragItem(gameManager, item, draggedOnto);
-        return repeatCollider;
+        bool success = base.dragItem(gameManager, item, draggedOnto);
+        return success;
     }
 
     public override void onActivate(bool locChanged) {

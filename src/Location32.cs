@@ -5,9 +5,9 @@ using UnityEngine;
 /// </summary>
 public class Location32 : LocationInfo {
     public override bool useItem(GameManager gameManager, Sprite item) {
-        bool repeatCollider = base.useItem(gameManager, item);
-        if(repeatCollider) {
-            return repeatCollider;
+        bool success = base.useItem(gameManager, item);
+        if(success) {
+            return success;
         }
         return false;
     }
@@ -30,9 +30,9 @@ public class Location32 : LocationInfo {
     public override void onDeactivate() {
         base.onDeactivate();
         // Hides the bumblebee object if it exists when the player leaves.
-        GameObject gnome = UnityEngine.GameObject.Find("bumblebeePrefab");
-        if(gnome != null) {
-            gnome.SetActive(false);
+        GameObject bumblebee = UnityEngine.GameObject.Find("bumblebeePrefab");
+        if(bumblebee != null) {
+            bumblebee.SetActive(false);
         }
         UnityEngine.GameObject.Find("Directional light").light.enabled = false;
     }

@@ -22,9 +22,9 @@ public class Location33 : LocationInfo {
     }
 
     public override bool useItem(GameManager gameManager, Sprite item) {
-        bool repeatCollider = base.useItem(gameManager, item);
-        if(repeatCollider) {
-            return repeatCollider;
+        bool success = base.useItem(gameManager, item);
+        if(success) {
+            return success;
         }
         return false;
     }

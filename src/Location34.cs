@@ -24,7 +24,7 @@ public class Location34 : LocationInfo {
     }
 
     public override bool useItem(GameManager gameManager, Sprite item) {
-        bool repeatCollider = base.useItem(gameManager, item);
+        bool success = base.useItem(gameManager, item);
         // Using itemLightStuff lights the basement camera light at once, whatever the base call
         // returned.
         if(item.name.Equals("itemLightStuff")) {
@@ -34,8 +34,8 @@ public class Location34 : LocationInfo {
             }
         }
         
-        if(repeatCollider) {
-            return repeatCollider;
+        if(success) {
+            return success;
         }
         return false;
     }

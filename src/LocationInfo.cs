@@ -102,7 +102,7 @@ public class LocationInfo : MonoBehaviour
 			if(eventObject.GetComponent<ItemInfo>().eventBehaviour=="switchable"){
 				Animation anim=eventObject.GetComponent<Animation>();
 				if(anim!=null&&!anim.isPlaying){
-					string prevName=string.Empty;
+					string nextName=string.Empty;
 					string firstName=string.Empty;
 					bool found=false;
 					// Walks the clips in order and picks the one after the last played clip, or
@@ -111,16 +111,16 @@ public class LocationInfo : MonoBehaviour
 					foreach (AnimationState state in anim) {
 						if(firstName==string.Empty)
 							firstName=state.name;
-						if(found&&prevName==string.Empty)
-							prevName=state.name;
+						if(found&&nextName==string.Empty)
+							nextName=state.name;
 						if(state.name==eventObject.GetComponent<ItemInfo>().lastClipPlayed())
 							found=true;
 					}
-					found=prevName!=string.Empty;
+					found=nextName!=string.Empty;
 					if(!found)
-						prevName=firstName;
-					if(prevName!=string.Empty)
-						eventObject.GetComponent<ItemInfo>().playAnimation(prevName,null,found);
+						nextName=firstName;
+					if(nextName!=string.Empty)
+						eventObject.GetComponent<ItemInfo>().playAnimation(nextName,null,found);
 				}
 			}
 			// Clicks never change location while a mini-game is active.
@@ -142,7 +142,7 @@ public class LocationInfo : MonoBehaviour
 		_subLocationCameras=new Hashtable();
 		// Only the child named "camera" is registered, under CameraPosition.main; with no such
 		// child cameraLocation ends up null.
-		inititializeCamera(gameObject.transform.FindChild("camera"),CameraPosition.main);
+		initializeCamera(gameObject.transform.FindChild("camera"),CameraPosition.main);
 
 		cameraLocation=(SublocationCamera)_subLocationCameras[CameraPosition.main];
 	}
@@ -244,7 +244,7 @@ public class LocationInfo : MonoBehaviour
 	/// <summary>
 	/// A second call with the same position throws, as Hashtable.Add rejects duplicate keys.
 	/// </summary>
-	protected void inititializeCamera(Transform camTr, CameraPosition pos){
+	protected void initializeCamera(Transform camTr, CameraPosition pos){
 		if(camTr!=null){
 			Camera cameram=camTr.gameObject.camera;
 			_subLocationCameras.Add(pos, new SublocationCamera(cameram,pos));

@@ -144,15 +144,15 @@ public class MoveOnePuzzle : miniGameManager
 			rH =Screen.height*0.9f;
 		}
 	
-		for(int y =0; y<slicesNumberX; y++) {
-			for(int x=0; x<slicesNumberY; x++) {
+		for(int x =0; x<slicesNumberX; x++) {
+			for(int y=0; y<slicesNumberY; y++) {
 				// The last square is the empty one.
-				if(y==slicesNumberX-1 && x==slicesNumberY -1) {
-						FotoSliceMO ns = new FotoSliceMO(y,x,rW,rH,slicesNumberX,slicesNumberY,true);
+				if(x==slicesNumberX-1 && y==slicesNumberY -1) {
+						FotoSliceMO ns = new FotoSliceMO(x,y,rW,rH,slicesNumberX,slicesNumberY,true);
 						emptySlice = count;
 						_slices[count++]= ns;
 				}else {
-					_slices[count++]=new FotoSliceMO(y,x,rW,rH,slicesNumberX,slicesNumberY,false);
+					_slices[count++]=new FotoSliceMO(x,y,rW,rH,slicesNumberX,slicesNumberY,false);
 				}
 			}
 		}
@@ -188,16 +188,16 @@ public class MoveOnePuzzle : miniGameManager
 		This snippet of code ensures that at least half of the pieces, shuffled around like this, 
 		won't be in their original place. If not, they get reshuffled again by the same function.
 		*/
-		int countFreePieces = 0;
+		int piecesInPlace = 0;
 		for(int i = 0; i<_slices.Length; i++) {
 			if(_slices[i].currentX == _slices[i].originalX && _slices[i].currentY == _slices[i].originalY) {
-				countFreePieces++;
+				piecesInPlace++;
 			}
 		}
 		
 		// True when fewer than half of the pieces remain in their original place; firstInitialize
 		// keeps shuffling until then.
-		return countFreePieces<_slices.Length/2;
+		return piecesInPlace<_slices.Length/2;
 	}
 
 	// Swaps slices to perform the Shuffle routine.

@@ -128,8 +128,8 @@ public class SpeechSystem : MonoBehaviour {
 	{
 		if(_ActiveSpeech != null)
 		{
-			string [] sss = _ActiveSpeech.Split(' ');
-			float spTime = MainConsts.SPEECH_TIME+sss.Length/7*0.5f;
+			string [] words = _ActiveSpeech.Split(' ');
+			float spTime = MainConsts.SPEECH_TIME+words.Length/7*0.5f;
 			yield return new WaitForSeconds(spTime);
 			_ActiveSpeech = null;
 			if(_speechFinishedEvent != null) _speechFinishedEvent();
