@@ -222,7 +222,7 @@ public class FotoSwitchGameManager : miniGameManager
 
         //calculate image size
 
-        float ratio = (float)theFoto.width / (float)theFoto.height;
+        float ratio = (float)theFoto.width / theFoto.height;
 
         // Fits the photo to 90% of the shorter screen side while keeping its aspect ratio; the two
         // checks below scale it down again if the other side would overflow.

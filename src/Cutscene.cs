@@ -27,7 +27,7 @@ public class Cutscene : MonoBehaviour {
 		mainStyle = new GUIStyle();
 		mainStyle.font = mainFont;
 		mainStyle.fontStyle = FontStyle.Bold;
-		int fontSize = (int)(Screen.height/15);
+		int fontSize = Screen.height/15;
 		mainStyle.fontSize = fontSize;
 
 		// set up skip box

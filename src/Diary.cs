@@ -270,26 +270,26 @@ public class Diary
 	/// </summary>
 	private void initRects(GameManager gm)
 	{
-		float ratio = (float)_Textures["obj"].width / (float)_Textures["obj"].height;
+		float ratio = (float)_Textures["obj"].width / _Textures["obj"].height;
 		
 		float w;
 		float h;
 		if(Screen.width < Screen.height)
 		{
 			w = (int)(Screen.width * 0.90f);
-			h = (int)((float)w / ratio);
+			h = (int)(w / ratio);
 		}
 		else
 		{
 			h = (int)(Screen.height * 0.90f);
-			w = (int)((float)h * ratio);
+			w = (int)(h * ratio);
 		}
 		
 		
-		float x = ((float)Screen.width - w) / 2;
+		float x = (Screen.width - w) / 2;
 		// The horizontal offset is centred, but the vertical one is a quarter of the spare height,
 		// so the page sits above centre.
-		float y = ((float)Screen.height - h) / 4;
+		float y = (Screen.height - h) / 4;
 		TEXTURE_RECT = new Rect(x, y, w, h);
 		
 		BACK_RECT = new Rect(TEXTURE_RECT.x + TEXTURE_RECT.width * 0.03f, TEXTURE_RECT.y + TEXTURE_RECT.height * 0.06f,

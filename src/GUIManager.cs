@@ -238,7 +238,7 @@ public class GUIManager : MonoBehaviour{
 
         //depending on scale calculate paddings in HOS frame
         _HOPstyle.padding.left = (int)(0.163f * _HOPstyle.normal.background.width / scale);
-        _HOPstyle.padding.right = (int)(_HOPstyle.padding.left);
+        _HOPstyle.padding.right = _HOPstyle.padding.left;
         _HOPstyle.padding.top = (int)(0.0418f * _HOPstyle.normal.background.height / scale);
 
         Rect inInvRect = new Rect(0, 0, _inventoryTexture.width / scale, _inventoryTexture.height / scale);
@@ -286,7 +286,7 @@ public class GUIManager : MonoBehaviour{
         // The speech frame spans 70% of the screen width, keeps its texture aspect ratio, and sits
         // to the left of the skip button at the bottom.
         HOP_IND = new Rect(Screen.width - width2 - SKIP_BUTTON.width, Screen.height - height, width2, height);
-        _HOPstyle.fontSize = 0 + (int)(Screen.height / 45);
+        _HOPstyle.fontSize = Screen.height / 45;
 
         ZOOM_BORDER = new Rect(Screen.width * 0.1f, Screen.height * 0.1f, Screen.width * 0.8f, Screen.height * 0.8f);
     }

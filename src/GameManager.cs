@@ -215,7 +215,6 @@ public class GameManager : MonoBehaviour {
 			// A move is ignored during a cutscene or while the current location is not yet
 			// activated. Revisiting the same location keeps the zoom and skips onDeactivate.
 			if(_currentLocation == null || _currentLocation.GetComponent<LocationInfo>().isActivated()) {
-				bool deactivate = (_currentLocation == null) || (_currentLocation != locationObj);
 				if(_currentLocation != null && _currentLocation != locationObj) {
 					resetZoomCamera();
 					storedOldLocInfo = _currentLocation.GetComponent<LocationInfo>();
@@ -474,7 +473,7 @@ public class GameManager : MonoBehaviour {
 		GameObject[] goldItems = GameObject.FindGameObjectsWithTag("gold_coin");
 		foreach(GameObject go in goldItems) {
 			if(!goldItemsActive.Contains(go.name)) {
-				ItemInfo ii = (ItemInfo)go.GetComponent<ItemInfo>();
+				ItemInfo ii = go.GetComponent<ItemInfo>();
 				// Collected coins only have their renderer turned off, while the object itself
 				// stays active.
 				ii.setRendererActive(false);

@@ -141,8 +141,6 @@ public class HintsManager
 					}
 					else
 					{
-						CameraPosition cp = gm.getCurrentCameraPosition();
-						CameraPosition needCamera = SublocationCamera.getDirectCameraPosition(cp, _useCamera);
 						// A fixed point near the top right corner: a 10x10 rect at (0.85w, 0.15h),
 						// so its centre is 5 px further in.
 						Rect r = new Rect(0.85f*Screen.width, 0.15f*Screen.height, 10,10);
@@ -291,7 +289,6 @@ public class HintsManager
 	public void unexecuteHint(string hint)
 	{
 		for(int i=0; i<_hints.Count; i++){
-			string hintTarget = ((HintItem)_hints[i]).targetName;
 			if(((HintItem)_hints[i]).name == hint){
 				((HintItem)_hints[i]).executed = false;
 				SaveManager.setIntKey("hint_"+hint+"_executed", 0);

@@ -179,7 +179,7 @@ public class Location13 : LocationInfo {
 		GameObject spiderPosition = GameObject.Find("spiderPosition");
 		spider = (GameObject) Instantiate(spiderPrefab, 
 				spiderPosition.transform.position, spiderPosition.transform.rotation);
-		spider.transform.parent = spiderPosition.transform.transform;
+		spider.transform.parent = spiderPosition.transform;
 		// what to do when the light is turn off
 		if(GameObject.Find("unpluggedEvent").collider.enabled){
 			GameObject.Find("redBlinkingBulb").GetComponent<BlinkingLight>().blinkingOn = true;

@@ -55,7 +55,7 @@ public class Location31 : LocationInfo {
             // The start collider is then switched off so it cannot trigger twice.
             if(UnityEngine.GameObject.Find("AlchemyMortar") != null && UnityEngine.GameObject.Find("AlchemyMortar").collider.enabled) {
                 eventObject.GetComponent<ItemInfo>().setColliderActive(false);
-                gameManager.goToLocation(UnityEngine.GameObject.Find("location31Alchemy").gameObject);
+                gameManager.goToLocation(UnityEngine.GameObject.Find("location31Alchemy"));
             }
         }
     }

@@ -73,7 +73,7 @@ public class MessageSystem : MonoBehaviour
 		float x = (Screen.width-wi)/2;
 		float y = (Screen.height-he)/2;
 		
-		scale = ((float)_msgStyle.normal.background.width)/wi;
+		scale = _msgStyle.normal.background.width/wi;
 		
 		MESSAGE_IND = new Rect(x, y, wi, he);
 		_msgStyle.padding.top = (int)(he*0.2536);
@@ -108,9 +108,6 @@ public class MessageSystem : MonoBehaviour
 		{
 			_cachedMouseButtonDown 	= Input.GetMouseButtonDown(0);
 			_cachedMousePosition 	= Input.mousePosition;
-		}
-		if(_cachedMouseButtonDown){
-			_cachedMouseButtonDown = _cachedMouseButtonDown;
 		}
 	}
 

@@ -94,7 +94,7 @@ public class MultiFotoSwitchGameManager : miniGameManager {
 				// is chosen randomly in this first stage.
                 _currentSlices[c] = Random.Range(0, theFotos.Length);
                 // Slices are laid out on a 4-column by 3-row grid.
-                _slices[c++] = new FotoSlice(0 + x, 0 + y, rW, rH);
+                _slices[c++] = new FotoSlice(x, y, rW, rH);
             }
         }
 

@@ -43,9 +43,9 @@ public class SaveManager : MonoBehaviour
 
         foreach (UnityEngine.Rigidbody r in toInit)
         {
-            if ((ItemInfo)r.gameObject.GetComponent<ItemInfo>() != null)
+            if (r.gameObject.GetComponent<ItemInfo>() != null)
             {
-                ((ItemInfo)r.gameObject.GetComponent<ItemInfo>()).Serialize();
+                r.gameObject.GetComponent<ItemInfo>().Serialize();
             }
         }
 

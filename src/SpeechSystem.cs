@@ -140,7 +140,6 @@ public class SpeechSystem : MonoBehaviour {
 	{
 		if(_ActiveSpeechBottom != null)
 		{
-			string [] sss = _ActiveSpeechBottom.Split(' ');
 			float spTime = MainConsts.SPEECH_TIME;
 			yield return new WaitForSeconds(spTime);
 			_ActiveSpeechBottom = null;

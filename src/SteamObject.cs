@@ -78,14 +78,13 @@ public class SteamObject: MonoBehaviour {
 			}
 		}
 		
-		bool value = steamFloat;
 		foreach(GameObject output in outputs){
 			if(output != null){
 				SteamObject so = output.GetComponent<SteamObject>();
 				if(so == null){
 					throw new UnityException ("Pipe "+ output.name + " has no component SteamObject");
 				}
-				so.moveSteam(value);
+				so.moveSteam(steamFloat);
 			}
 			else{
 				Transform obj = gameObject.transform.FindChild("GameSteamSmall");
