@@ -10,7 +10,7 @@ public class CameraController : MonoBehaviour {
 	private event CameraMovedEventHandler cameraMoved;
 
 	void Start () {
-		_fieldOfViewTarget = 60;
+		_fieldOfViewTarget = LocationInfo.DEFAULT_FOV;
 		_rotationTarget = transform.rotation;
 		_positionTarget = transform.position;
 		gameManager = gameObject.transform.root.GetComponent<GameManager>();

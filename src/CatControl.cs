@@ -51,11 +51,11 @@ public class CatControl : MonoBehaviour {
 		}
 
 		if (_movement && _action == CatAction.walk) {
-			float step = 0.5F * Time.deltaTime;
+			float step = MainConsts.CAT_WALK_SPEED * Time.deltaTime;
 			transform.position = Vector3.MoveTowards(transform.position, _gotoPosition, step);
 		}
 		if (_movement && _action == CatAction.run) {
-			float step = 1.1F * Time.deltaTime;
+			float step = MainConsts.CAT_RUN_SPEED * Time.deltaTime;
 			transform.position = Vector3.MoveTowards(transform.position, _gotoPosition, step);
 		}
 		if (_movement && (_action == CatAction.run || _action == CatAction.walk)) {
@@ -92,7 +92,7 @@ public class CatControl : MonoBehaviour {
 							Vector3 position = _followingObject.transform.position;
 							position.y = transform.position.y;
 							gotoPoint(position, true, null);
-							delayCatFollowingUpdatePos = 0.2F;
+							delayCatFollowingUpdatePos = MainConsts.CAT_FOLLOWING_UPDATE_ROTATION;
 						}
 					}
 				}
@@ -109,7 +109,7 @@ public class CatControl : MonoBehaviour {
 	}
 	
 	public void Follow(GameObject followMe, MovementFinished fce, bool randomJumps) {
-		delayCatFollowingUpdatePos = 0.2F;
+		delayCatFollowingUpdatePos = MainConsts.CAT_FOLLOWING_UPDATE_ROTATION;
 		_following = true;
 		_followingObject = followMe;
 		_followedCaughtEvent = fce;

@@ -570,9 +570,9 @@ public class GUIManager : MonoBehaviour{
                 }
             }
         }
-        // Scrolling down stops once the last four items are in view; the literal 4 matches
-        // MAX_INV_SCREEN. With 6 items itemShift can reach 2.
-        if (itemShift < gs.getItemCount() - 4)
+        // Scrolling down stops once the last four items are in view. With 6 items itemShift can
+        // reach 2.
+        if (itemShift < gs.getItemCount() - MAX_INV_SCREEN)
         {
             if (INVDOWN_IND.Contains(_cachedMPCorrect))
             {
