@@ -51,7 +51,6 @@ public class HintsManager
 	int _hintJustShowed;
 
 	bool _hintWasShowed;
-	CameraPosition _useCamera;
 	string _useItem;
 	
 	GameObject _additionalObject;
@@ -425,7 +424,6 @@ public class HintsManager
 	/// </summary>
 	private GameObject localizeTarget(HintItem hi)
 	{
-		_useCamera = CameraPosition.main;
 		_useItem = string.Empty;
 		_additionalObject = null;
 		
@@ -436,7 +434,6 @@ public class HintsManager
 		if(gm.getCurrentLocation().name != hi.targetLocation)
 		{
 			if(gm.getZoomedObject() != null || gm.getCurrentCameraPosition() != CameraPosition.main){
-				_useCamera = CameraPosition.main;
 				return null;
 			}
 		}
@@ -470,8 +467,6 @@ public class HintsManager
 		{
 			if(hi.targetZoom != gm.getZoomedObject().name)
 			{
-				
-				_useCamera = CameraPosition.main;
 				return null;
 			}
 		}
